@@ -1,0 +1,79 @@
+using UnityEngine;
+using Yarn;
+
+/// <summary>
+/// Answer buttons for Maria's question. Each one picks the Yarn node to resume at, based on which
+/// conversation is current, then returns to the previous scene.
+/// </summary>
+public class CorrectOrderController : BaseSceneController
+{
+    public override void Initialize()
+    {
+        base.Initialize();
+    }
+
+    public void ButtonClick(string type)
+    {
+        Yarn.Value value = new Yarn.Value();
+        // Only conversation numbers 1 and 2 and types "A" to "C" set a node. Otherwise $StartNode
+        // is unchanged, but GoBack still runs.
+        int convoNum = (int)profile.GetValue("$OfficeMariaConversation").num;
+
+        if (convoNum == 1)
+        {
+            switch (type)
+            {
+                case "A":
+
+                    // For example, conversation 2 with answer "B" resumes at OfficeMaria2B2.
+                    profile.SetValue("$StartNode", new Yarn.Value("OfficeMaria1A1"));
+
+                    break;
+
+                case "B":
+
+                    profile.SetValue("$StartNode", new Yarn.Value("OfficeMaria1A2"));
+
+                    break;
+
+                case "C":
+
+                    profile.SetValue("$StartNode", new Yarn.Value("OfficeMaria1A3"));
+
+                    break;
+
+                default:
+                    break;
+            }
+        }
+
+        if (convoNum == 2)
+        {
+            switch (type)
+            {
+                case "A":
+
+                    profile.SetValue("$StartNode", new Yarn.Value("OfficeMaria2B1"));
+
+                    break;
+
+                case "B":
+
+                    profile.SetValue("$StartNode", new Yarn.Value("OfficeMaria2B2"));
+
+                    break;
+
+                case "C":
+
+                    profile.SetValue("$StartNode", new Yarn.Value("OfficeMaria2B3"));
+
+                    break;
+
+                default:
+                    break;
+            }
+        }
+
+        GoBack(0f);
+    }
+}

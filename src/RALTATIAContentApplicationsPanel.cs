@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RALTATIAContentApplicationsPanel : RALTATIAContentPanel
+{
+    public RALTATIAContentApplicationItem prefab;
+
+    /// <summary>
+    /// Clears earlier children first, then builds one application item per entry in list order.
+    /// </summary>
+    public override void Initialzie(List<Data.Item> items)
+    {
+        base.Initialzie(items);
+
+        foreach(Data.Item i in items)
+        {
+            GameObject g = Instantiate(prefab.gameObject, transform);
+            g.GetComponent<RALTATIAContentApplicationItem>().Initialize(i);
+        }
+    }
+}
