@@ -1,5 +1,4 @@
 using Calnoro.SkillArcade;
-using Calnoro.GameSpecific;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -1,0 +1,9 @@
+/// <summary>
+/// A route tile's colour when the level ends; the default colours nothing.
+/// </summary>
+public enum ColorResult
+{
+    @default,
+    green,
+    red
+}

@@ -1,0 +1,10 @@
+// Scene builder: Splash.
+public static partial class Scenes
+{
+    [Scene("Splash")]
+    static void Splash()
+    {
+        Make.Camera().gameObject.AddComponent<SplashSceneController>();
+        Make.Image("Logo", null);
+    }
+}
