@@ -51,6 +51,7 @@ namespace UnityEngine
         /// <summary>Empties the world and its clock: every object goes, persistent ones too.</summary>
         public static void Reset()
         {
+            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); routines.Clear(); pendingDestroy.Clear(); pendingScene = null; activeScene = "";
             Time.time = Time.realtimeSinceStartup = 0; Time.frameCount = 0; Time.timeScale = 1;
             Input.Clear(); EventSystem.Reset(); PhysicsWorld.Reset();
@@ -194,13 +195,7 @@ namespace UnityEngine
             Time.realtimeSinceStartup += Step;
 
             EventSystem.Process();
-            List<MonoBehaviour> live = Behaviours();
-            foreach (MonoBehaviour mb in live)
-                if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
-                {
-                    mb.started = true;
-                    if (Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
-                }
+            StartPending();
             PhysicsWorld.Simulate();
             foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "Update");
             Resume(false);
@@ -216,6 +211,16 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Frame1();
         }
 
+        static void StartPending()
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+                if (!mb.started && mb.isActiveAndEnabled && !mb.destroyed)
+                {
+                    mb.started = true;
+                    if (Call(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
+                }
+        }
+
         static List<MonoBehaviour> Behaviours() =>
             objects.Where(g => !g.destroyed && !g.isAsset && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
@@ -229,6 +234,8 @@ namespace UnityEngine
             }
             if (pendingScene != null)
             {
+                // The load completes in the next frame, so what was made this frame starts first.
+                StartPending();
                 string name = pendingScene;
                 pendingScene = null;
                 LoadNow(name);
