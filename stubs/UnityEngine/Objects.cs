@@ -57,8 +57,8 @@ namespace UnityEngine
             t.position = position; t.rotation = rotation;
             return copy;
         }
-        public static T FindObjectOfType<T>() where T : Object => World.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => World.Live().SelectMany(g => g.components).OfType<T>().ToArray();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => World.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
     public class GameObject : Object

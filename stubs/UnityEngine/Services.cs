@@ -171,6 +171,9 @@ namespace UnityEngine
         static void Rules(JsonTypeInfo info)
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;
+            // Like the engine, a class without a parameterless constructor is made without running one.
+            if (!info.Type.IsValueType && info.Type.GetConstructor(Type.EmptyTypes) == null)
+                info.CreateObject = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(info.Type);
             foreach (JsonPropertyInfo p in info.Properties.ToList())
             {
                 bool dictionary = typeof(System.Collections.IDictionary).IsAssignableFrom(p.PropertyType);
