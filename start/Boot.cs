@@ -17,6 +17,7 @@ public static class Boot
 {
     /// <summary>Where the overlay's account service is; the start option --service sets it.</summary>
     public static string ServiceUrl;
+    static readonly string BackEndRoot = Calnoro.SkillArcade.SAOBackEnd.RootUrl, AssetRoot = Calnoro.SkillArcade.SAOAsset.RootUrl;
 
     public static void Start(string saveFolder, string serviceUrl = null, string firstScene = "Splash")
     {
@@ -27,6 +28,8 @@ public static class Boot
         Directory.CreateDirectory(Application.persistentDataPath);
         PlayerPrefs.Forget();
         ServiceUrl = serviceUrl;
+        Calnoro.SkillArcade.SAOBackEnd.RootUrl = serviceUrl ?? BackEndRoot;
+        Calnoro.SkillArcade.SAOAsset.RootUrl = serviceUrl == null ? AssetRoot : serviceUrl + "/badges";
         ClearStatics();
         World.LoadNow(firstScene);
     }

@@ -88,6 +88,7 @@ public static class Commands
     {
         if (arg == null) return t.IsValueType ? Activator.CreateInstance(t) : null;
         if (t.IsEnum) return Enum.Parse(t, arg, true);
+        if (typeof(Component).IsAssignableFrom(t)) return Find(arg).GetComponent(t);
         return System.Convert.ChangeType(arg, t, C);
     }
 

@@ -356,7 +356,7 @@ namespace Calnoro.SkillArcade
 
         private void ShowBadge(string badge)
         {
-            SAOAsset.GetBadgeData("https://assets.example/badges/YOUR_GAME_ID/" + badge + ".json", OnBadgeDataFinish);
+            SAOAsset.GetBadgeData(SAOAsset.RootUrl + "/YOUR_GAME_ID/" + badge + ".json", OnBadgeDataFinish);
         }
 
         private void OnRefreshTokenFinish(ResponseModel response)

@@ -17,7 +17,7 @@ namespace Calnoro.SkillArcade
         /// <summary>
         /// The base URL is not used by these methods, which receive full URLs.
         /// </summary>
-        public const string RootUrl = "https://assets.example/badges";
+        public static string RootUrl = "https://assets.example/badges";
 
         public static void GetBadgeData(string url, API.OnFinish onFinish)
         {

@@ -19,7 +19,7 @@ namespace Calnoro.SkillArcade
         // URL                                                      // Parameters
 
         // Server
-        public const string RootUrl                 = "https://api3.game-service.example/skillers";
+        public static string RootUrl                = "https://api3.game-service.example/skillers";
 
         // Login
         public const string LoginUrl                = "/login"; // email password
