@@ -144,11 +144,12 @@ public class WheelLoader : MonoBehaviour
         loaderAnim.SetTrigger("start");
         yield return new WaitForSeconds(1.1f);
 
-        // This loop never yields, so _speed reaches speed within a single frame rather than
-        // ramping up over time.
+        // _speed grows by Time.deltaTime each frame until it reaches speed, so the loader ramps up
+        // over time.
         while (_speed < speed)
         {
             _speed += Time.deltaTime;
+            yield return null;
         }
         isReady = true;
     }

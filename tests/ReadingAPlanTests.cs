@@ -1,0 +1,83 @@
+using UnityEngine;
+using Xunit;
+
+public class ReadingAPlanTests
+{
+    // Pixels: the pieces wait at (240, 460) and (240, 260); the form's front centre is (640, 360).
+    static void Start(float conversation)
+    {
+        Play.Start("ReadingAPlan");
+        Profile.Get().SetValue("$CarpenterValConversation", new Yarn.Value(conversation));
+        SceneLoader.Get().scenes.AddRange(new[] { "ReadingAPlan", "ConstructionDialogue" });
+    }
+
+    static void Drag(int x, int y, int toX, int toY) =>
+        Play.Do($"touch {x} {y}", $"touch {(x + toX) / 2} {(y + toY) / 2} moved", $"touch {toX} {toY} moved", $"touch {toX} {toY} ended");
+
+    static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    static float Turn() => GameObject.Find("Form").transform.rotation.eulerAngles.y;
+
+    [Fact]
+    public void ThreeLevelsBuiltInFullGiveGreatJobAndGoBackToValsNode()
+    {
+        Start(3);
+        Play.Do("wait 1");
+        Assert.Null(GameObject.Find("Form"));
+        Play.Do("key", "wait 4.7");
+
+        // Level 1: piece A dropped on B's target tweens back to its place, then both fit.
+        Drag(240, 460, 690, 360);
+        Play.Do("wait 1.1");
+        Assert.Equal(new Vector3(-4, 1, -1), GameObject.Find("PieceA").transform.position);
+        Drag(240, 460, 590, 360);
+        Drag(240, 260, 690, 360);
+        Play.Do("wait 1.5");
+        Assert.Equal("2", Text("CorrectParts"));
+        Assert.Equal("2", Text("TotalParts"));
+        Play.Do("click ScorePanel.OnNextButtonClick", "wait 4.9");
+
+        // Level 2: D is on the back; a left swipe and the left arrow turn the form 90 degrees each.
+        Play.Do("touch 900 100", "touch 300 100 moved", "touch 300 100 ended", "wait 0.6");
+        Assert.Equal(90, Turn(), 1);
+        Play.Do("key LeftArrow", "wait 0.6");
+        Assert.Equal(180, Turn(), 1);
+        Drag(240, 260, 640, 360);
+        Play.Do("key RightArrow", "wait 0.6", "click Form.SubtractRotation", "wait 0.6");
+        Assert.Equal(0, Turn(), 1);
+        Drag(240, 460, 640, 360);
+        Play.Do("wait 1.5", "click ScorePanel.OnNextButtonClick", "wait 4.9");
+
+        // Level 3: F is on the right side, brought to the front by a right turn.
+        Drag(240, 460, 640, 360);
+        Play.Do("click Form.AddRotation", "wait 0.6");
+        Drag(240, 260, 640, 360);
+        Play.Do("wait 1.5", "click ScorePanel.OnNextButtonClick", "wait 0.5");
+
+        Assert.True(Play.Printed("[log] Game Over!"));
+        Assert.Equal("3", Text("FinalScore"));
+        Assert.Equal("GREAT JOB!", Text("FeedbackTitle"));
+        Assert.Equal("You nailed it!", Text("FeedbackText"));
+        Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
+        Assert.Equal("CarpenterVal3A1", Profile.Get().GetValue("$StartNode").str);
+        Assert.Equal("ConstructionDialogue", SceneLoader.Get().scenes[0]);
+    }
+
+    [Fact]
+    public void LevelsLeftUnfinishedWhenTimeRunsOutScoreNothing()
+    {
+        Start(5);
+        Play.Do("key", "wait 4.7");
+        Drag(240, 460, 590, 360);
+        Play.Do("wait 14");
+        Assert.False(GameObject.Find("ScorePanel").GetComponent<WidgetShowHide>().isShow);
+        Play.Do("wait 2");
+        Assert.True(GameObject.Find("ScorePanel").GetComponent<WidgetShowHide>().isShow);
+        Assert.Equal("1", Text("CorrectParts"));
+        Play.Do("click ScorePanel.OnNextButtonClick", "wait 21", "click ScorePanel.OnNextButtonClick", "wait 21",
+            "click ScorePanel.OnNextButtonClick", "wait 0.5");
+        Assert.Equal("0", Text("FinalScore"));
+        Assert.Equal("NOT QUITE.", Text("FeedbackTitle"));
+        Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
+        Assert.Equal("CarpenterValRepeat3A1", Profile.Get().GetValue("$StartNode").str);
+    }
+}
