@@ -54,7 +54,7 @@ public static partial class Scenes
         foreach (Vector2 at in new[] { new Vector2(6, 0), new Vector2(9, 0), new Vector2(12, 2) })
         {
             GameObject rock = Thing("Rock", at.x, at.y, new Vector3(0.5f, 0.5f, 0.5f));
-            rock.AddComponent<Rigidbody>();
+            rock.AddComponent<Rigidbody>().useGravity = false;
             rock.AddComponent<WheelLoaderStuff>().vanishY = -6;
         }
         WheelLoaderObstacle obstacle = Thing("Obstacle", 16, 0, Vector3.one).AddComponent<WheelLoaderObstacle>();
