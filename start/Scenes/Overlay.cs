@@ -12,7 +12,8 @@ public static partial class Scenes
     public static SAOLoader OverlayLoader(GameObject host)
     {
         SAOLoader loader = host.AddComponent<SAOLoader>();
-        loader.prefab = overlayPrefab ??= World.Asset(BuildOverlay);
+        if (overlayPrefab == null) overlayPrefab = World.Asset(BuildOverlay); // once a world: a reset destroys it
+        loader.prefab = overlayPrefab;
         return loader;
     }
 

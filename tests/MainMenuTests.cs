@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+public class MainMenuTests
+{
+    [Fact]
+    public void SignedOutStartGoesToTheIntroductionResetClearsProgressCreditsShowAndHideALinkOpens()
+    {
+        Play.Start("MainMenu");
+        Play.Do("wait 0.2");
+        Profile.Get().SetValue("$IsNonInteractiveIntroductionDone", new Yarn.Value(true));
+        Play.Do("click Menu.ResetButton");
+        Assert.False(Profile.Get().HasValue("$IsNonInteractiveIntroductionDone"));
+        Assert.DoesNotContain("IsNonInteractiveIntroductionDone", System.IO.File.ReadAllText(Application.persistentDataPath + "/profile.json"));
+
+        GameObject panel = Commands.Find("Credits").GetComponent<Credits>().creditPanel.gameObject;
+        Assert.False(panel.activeSelf);
+        Play.Do("click Credits.TurnOnCredits", "click Credits.ShowCredits", "wait 0.6");
+        Assert.Equal(1, panel.GetComponent<CanvasGroup>().alpha);
+        Play.Do("click Credits.HideCredits", "wait 0.6", "click Credits.TurnOffCredits");
+        Assert.Equal(0, panel.GetComponent<CanvasGroup>().alpha);
+        Assert.False(panel.activeSelf);
+
+        Play.Do("click Link.OpenLink https://www.example.org/", "click Menu.CheckWhereToGo", "wait 0.6");
+        Assert.True(Play.Printed("[open] https://www.example.org/"));
+        Assert.True(Play.Printed("NonInteractiveIntroduction"));
+    }
+}
