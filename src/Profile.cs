@@ -221,7 +221,12 @@ public class Profile : ISerializationCallbackReceiver {
 
 	public void SetCommand(string[] command) {
 		if (command.Length == 4) {
-			if (command[1] == "dockLinks" && command[2] == "add") {
+			// For example "profile|game|add|routegame" unlocks the game routegame.
+			if (command[2] == "add") {
+				Data.Item item = Data.Get().GetItem(command[1], command[3]);
+				List<Data.Item> list = command[1] == Constant.ProfileApplication ? applications : command[1] == Constant.ProfileGame ? games : informations;
+				AddItem(list, item);
+				Calnoro.SkillArcade.SAO.Get().ShowNotification(command[1], item.name, item.action);
 			}
 
 			Save();
