@@ -1,0 +1,60 @@
+// Scene builders: NonInteractiveIntroduction, the car ride (IntroTransition_01), the drone flight
+// (IntroTransition_02, where the introduction dialogue's $NextScene leads) and OfficeTransition.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    [Scene("NonInteractiveIntroduction")]
+    static void NonInteractiveIntroduction()
+    {
+        // SwapImages finds the controller on Camera.main.
+        Make.Camera().gameObject.AddComponent<NonInteractiveIntroductionController>();
+        GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
+
+        SwapImages swap = Make.Image("IntroImage", canvas.transform).gameObject.AddComponent<SwapImages>();
+        swap.introImages = new[] { Make.Sprite("Intro1"), Make.Sprite("Intro2"), Make.Sprite("Intro3") };
+        swap.fadeMask = ShowHide(Make.Image("FadeMask", canvas.transform).gameObject, 1);
+
+        swap.speechBubble = Make.Image("SpeechBubble", canvas.transform, active: false).gameObject.AddComponent<DialogueSpeechBubble>();
+        swap.speechBubble.text = Make.Text("JackieText", swap.speechBubble.transform);
+        swap.jackieText = new[]
+        {
+            "Hi, I'm Jackie. Welcome to the construction site!",
+            "Let's take a ride and meet the crew."
+        };
+
+        swap.continueLabel = ShowHide(Make.Text("ContinueLabel", canvas.transform, "Press any key to continue").gameObject, 0);
+        swap.continueText = ShowHide(Make.Text("ContinueText", canvas.transform, "Continue", active: false).gameObject, 0);
+    }
+
+    /// <summary>A WidgetShowHide with its fade clip, starting at the given alpha.</summary>
+    static WidgetShowHide ShowHide(GameObject g, float alpha)
+    {
+        WidgetShowHide w = g.AddComponent<WidgetShowHide>();
+        g.GetComponent<CanvasGroup>().alpha = alpha;
+        Make.Animation(g, "Fade", 0.5f);
+        return w;
+    }
+
+    [Scene("IntroTransition_01")]
+    static void IntroTransition_01()
+    {
+        Make.Camera().gameObject.AddComponent<CarSceneController>();
+        Make.Obj("Car");
+    }
+
+    [Scene("IntroTransition_02")]
+    static void IntroTransition_02()
+    {
+        Make.Camera().gameObject.AddComponent<DroneSceneController>();
+        Make.Obj("Drone");
+    }
+
+    [Scene("OfficeTransition")]
+    static void OfficeTransition()
+    {
+        Make.Camera().gameObject.AddComponent<OfficeTransitionController>();
+        Make.Obj("Office");
+    }
+}
