@@ -59,7 +59,7 @@ public class ReadingAPlanTests
         Assert.Equal("You nailed it!", Text("FeedbackText"));
         Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
         Assert.Equal("CarpenterVal3A1", Profile.Get().GetValue("$StartNode").str);
-        Assert.Equal("ConstructionDialogue", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] ConstructionDialogue"));
     }
 
     [Fact]

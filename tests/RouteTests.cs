@@ -42,7 +42,7 @@ public class RouteTests
         Assert.Equal("Road missed: 8", Missed());
         Play.Do("wait 3.6");
         Assert.Equal("LaborerJamie2A1", Profile.Get().GetValue("$StartNode").str);
-        Assert.Equal("ConstructionDialogue", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] ConstructionDialogue"));
     }
 
     [Fact]

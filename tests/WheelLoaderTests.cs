@@ -40,7 +40,7 @@ public class WheelLoaderTests
         Assert.Equal("Rocks delivered: 3", Text("FeedbackBody"));
         Play.Do("wait 3.1");
         Assert.Equal("OperatorShannon2A1", Profile.Get().GetValue("$StartNode").str);
-        Assert.Equal("ConstructionDialogue", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] ConstructionDialogue"));
     }
 
     [Fact]
@@ -53,7 +53,7 @@ public class WheelLoaderTests
         Assert.Equal("crash3", GameObject.Find("Accident").GetComponent<SpriteRenderer>().sprite.name);
         Play.Do("wait 3.1");
         Assert.Equal("OperatorShannon2A2", Profile.Get().GetValue("$StartNode").str);
-        Assert.Equal("ConstructionDialogue", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] ConstructionDialogue"));
     }
 
     [Fact]
