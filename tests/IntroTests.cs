@@ -24,7 +24,7 @@ public class IntroTests
         Play.Do("wait 11.9");
         Assert.False(Play.Printed("[scene] Introduction"));
         Play.Do("wait 0.2");
-        Assert.Equal("Introduction", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] Introduction"));
         Assert.Equal("IntroductionJan1", Profile.Get().GetValue("$StartNode").str);
 
         Play.Start("IntroTransition_01");

@@ -39,7 +39,7 @@ public class LocationTests
         Play.Do("wait 0.6");
         Assert.Equal("ConstructionManuel1", Get("$StartNode").str);
         Assert.Equal("Manuel", Get("$Character").str);
-        Assert.Equal("ConstructionDialogue", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] ConstructionDialogue"));
 
         Set("$ConstructionManuelUnlockVideo", false);
         Go("ConstructionMap");

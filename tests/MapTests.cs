@@ -83,7 +83,7 @@ public class MapTests
         SAO.Get().isLoggedIn = true;
         Go("Map");
         Play.Do("wait 1");
-        Assert.Equal("TrailerDialogue", SceneLoader.Get().scenes[0]);
+        Assert.True(Play.Printed("[scene] TrailerDialogue"));
         Assert.Equal("Jan", Get("$Character").str);
         Assert.Equal("TrailerJan1", Get("$StartNode").str);
 
