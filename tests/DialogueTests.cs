@@ -80,7 +80,10 @@ public class DialogueTests
         Play.Do("wait 3.1");
         Assert.False(phone.isPlaying);
         Assert.True(phone.scrollView.interactable);
-        Play.Do("click Phone.BackClick");
+        // Back while a movie plays stops it and keeps the phone open; a tap outside closes it.
+        Play.Do("click Phone.PlayMovie Ladders", "wait 0.5", "click Phone.BackClick");
+        Assert.True(!phone.isPlaying && phone.clearMask.isShow);
+        Play.Do("touch 10 10");
         Assert.False(phone.clearMask.isShow);
         Talk();
         Play.Do("wait 0.1");
