@@ -92,12 +92,12 @@ public static class Commands
         return System.Convert.ChangeType(arg, t, C);
     }
 
-    /// <summary>The active scene, then every active text on it and on the kept objects.</summary>
+    /// <summary>The active scene, then every active text on it and on the kept objects (not those scaled to nothing).</summary>
     public static void Screen()
     {
         World.Print("[screen] " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         foreach (GameObject g in Ordered())
             foreach (Text t in g.GetComponents<Text>())
-                if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
+                if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text) && t.transform.lossyScale.x != 0) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
     }
 }

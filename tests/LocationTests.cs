@@ -80,15 +80,18 @@ public class LocationTests
     public void TheComputerUnlocksOnceAllIsCompleteAndOpensThePracticeTests()
     {
         Menu();
-        Visit("Office");
-        Play.Do("wait 2");
+        Visit("Office", ("$OfficeMariaConversation", 1));
+        Play.Do("wait 2", "screen");
         Assert.False(Button("Computer").isEnabled);
-        Assert.Equal(Vector3.zero, Button("Computer").transform.localScale);
+        Assert.True(Play.Printed("Name: Maria"));
+        Assert.False(Play.Printed("Name: Computer"));
 
         Visit("Trailer", ("$AllConversationComplete", true));
         Assert.Equal(1f, Get("$TrailerComputerConversation").num);
         Assert.True(Button("Computer").isEnabled);
         Assert.Equal("Exclaim", Icon("Computer"));
+        Play.Do("wait 1", "screen");
+        Assert.True(Play.Printed("Name: Computer"));
         Play.Do("click LocationController.ComputerClick", "wait 0.6");
         Assert.True(Play.Printed("[scene] Puzzle"));
     }

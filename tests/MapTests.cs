@@ -22,7 +22,9 @@ public class MapTests
         Menu();
         Go("Map");
         Assert.True(Find("GlobalClick").activeSelf);
+        Play.Do("wait 0.6");
         Assert.Equal(-1, Clip("Office").speed);
+        Assert.Equal(Vector3.zero, Find("Office").transform.localScale);
         Animator banner = SAO.Get().topPanelB.GetComponent<Animator>();
         banner.SetInteger("IsShow", 0);
         Play.Do("click MapController.GlobalClick");
@@ -32,7 +34,7 @@ public class MapTests
         Play.Do("wait 2");
         Assert.False(Find("Canvas").transform.Find("GlobalClick").gameObject.activeSelf);
         Assert.Equal(1, Clip("Trailer").speed);
-        Assert.Equal(0.5f, Clip("Trailer").time);
+        Assert.Equal(Vector3.one, Find("Trailer").transform.localScale);
         banner.SetInteger("IsShow", 0);
         Play.Do("click MapController.GlobalClick");
         Assert.Equal(0, banner.GetInteger("IsShow"));

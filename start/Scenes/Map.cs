@@ -70,7 +70,9 @@ public static partial class Scenes
         GameObject g = Make.Obj(name);
         g.transform.position = position;
         Make.Text("Label", g.transform, label);
-        return Make.Animation(g, "LocationButtonShow", 0.5f);
+        Animation a = Make.Animation(g, "LocationButtonShow", 0.5f);
+        foreach (string axis in new[] { "x", "y", "z" }) a.clip.SetCurve("", typeof(Transform), "localScale." + axis, AnimationCurve.Linear(0, 0, 0.5f, 1));
+        return a;
     }
 
     /// <summary>A tracker marker: child 0 the head, child 1 the info panel whose fifth child is the status text.</summary>

@@ -70,7 +70,15 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
 
     [Serializable]
-    public class AnimationClip : Object { public float length = 1; public AnimationClip() { } public AnimationClip(string name, float length) { this.name = name; this.length = length; } }
+    public class AnimationClip : Object
+    {
+        public float length = 1;
+        internal List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
+        public AnimationClip() { }
+        public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+        /// <summary>Only Transform "localScale.x/y/z" curves are played.</summary>
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { if (type == typeof(Transform)) curves.Add((relativePath, propertyName, curve)); }
+    }
 
     [Serializable]
     public class AnimationState
@@ -126,6 +134,14 @@ namespace UnityEngine
                 s.time += Time.deltaTime * s.speed;
                 if (s.time >= s.length && s.speed > 0) { s.time = s.length; s.enabled = false; }
                 else if (s.time <= 0 && s.speed < 0) { s.time = 0; s.enabled = false; }
+                foreach (var (path, property, curve) in Find(s.name).curves)
+                {
+                    Transform t = path == "" ? transform : transform.Find(path);
+                    Vector3 v = t.localScale;
+                    float f = curve.Evaluate(s.time);
+                    if (property == "localScale.x") v.x = f; else if (property == "localScale.y") v.y = f; else if (property == "localScale.z") v.z = f;
+                    t.localScale = v;
+                }
             }
         }
     }
