@@ -92,12 +92,17 @@ public static class Commands
         return System.Convert.ChangeType(arg, t, C);
     }
 
-    /// <summary>The active scene, then every active text on it and on the kept objects (not those scaled to nothing).</summary>
+    /// <summary>The active scene, then every active text and picked art on it and on the kept objects (not those scaled to nothing).</summary>
     public static void Screen()
     {
         World.Print("[screen] " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         foreach (GameObject g in Ordered())
+        {
             foreach (Text t in g.GetComponents<Text>())
                 if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text) && t.transform.lossyScale.x != 0) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
+            // Art other than an image's own placeholder (a star, an icon the game picked) shows as [sprite].
+            foreach (Image i in g.GetComponents<Image>())
+                if (i.isActiveAndEnabled && i.sprite != null && i.sprite.name != g.name && i.transform.lossyScale.x != 0) World.Print("  " + g.name + ": [" + i.sprite.name + "]");
+        }
     }
 }
