@@ -76,8 +76,8 @@ namespace UnityEngine
         internal List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
         public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
-        /// <summary>Only Transform "localScale.x/y/z" curves are played.</summary>
-        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { if (type == typeof(Transform)) curves.Add((relativePath, propertyName, curve)); }
+        /// <summary>Only Transform "localScale.x/y/z" and CanvasGroup "alpha" curves are played.</summary>
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { if (type == typeof(Transform) || type == typeof(CanvasGroup)) curves.Add((relativePath, propertyName, curve)); }
     }
 
     [Serializable]
@@ -139,6 +139,7 @@ namespace UnityEngine
                     Transform t = path == "" ? transform : transform.Find(path);
                     Vector3 v = t.localScale;
                     float f = curve.Evaluate(s.time);
+                    if (property == "alpha") { t.GetComponent<CanvasGroup>().alpha = f; continue; }
                     if (property == "localScale.x") v.x = f; else if (property == "localScale.y") v.y = f; else if (property == "localScale.z") v.z = f;
                     t.localScale = v;
                 }

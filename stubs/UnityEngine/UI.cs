@@ -169,9 +169,9 @@ namespace UnityEngine.EventSystems
             else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
             {
                 Fire(pressed, EventTriggerType.PointerUp, data);
-                Fire(pressed, EventTriggerType.EndDrag, data);
-                Fire(under, EventTriggerType.Drop, data);
                 if (under == pressed) Fire(pressed, EventTriggerType.PointerClick, data);
+                Fire(under, EventTriggerType.Drop, data);
+                Fire(pressed, EventTriggerType.EndDrag, data);
                 Fire(hovered, EventTriggerType.PointerExit, data);
                 pressed = hovered = null;
             }
