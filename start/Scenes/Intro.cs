@@ -33,7 +33,7 @@ public static partial class Scenes
     {
         WidgetShowHide w = g.AddComponent<WidgetShowHide>();
         g.GetComponent<CanvasGroup>().alpha = alpha;
-        Make.Animation(g, "Fade", 0.5f);
+        Make.Animation(g, "Fade", 0.5f).clip.SetCurve("", typeof(CanvasGroup), "alpha", AnimationCurve.Linear(0, 0, 0.5f, 1));
         return w;
     }
 
