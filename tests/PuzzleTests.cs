@@ -10,6 +10,9 @@ using Xunit;
 public class PuzzleTests
 {
     static readonly StringWriter ServiceLog = new StringWriter();
+    static readonly TextWriter ServiceOut = TextWriter.Synchronized(ServiceLog);
+    /// <summary>What the in-process service printed, read under the writer's own lock.</summary>
+    static string Log() { lock (ServiceOut) return ServiceLog.ToString(); }
     static readonly Lazy<string> Service = new Lazy<string>(() =>
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
@@ -38,12 +41,12 @@ public class PuzzleTests
     public void ATestRunsTenQuestionsKeepsItsStarsAndSendsTheScore()
     {
         TextWriter console = Console.Out;
-        Console.SetOut(ServiceLog);
+        Console.SetOut(ServiceOut);
         try
         {
             string save = Play.Start("OfficeMap", Service.Value);
             Play.Do("wait 0.1", "click SAOGhost.SkillArcadeButtonClick", "wait 0.5", "type EmailInput test@example.com", "type PasswordInput password", "click SAOGhost.SignInButtonClick");
-            Until(() => SAO.Get().isLoggedIn && ServiceLog.ToString().Contains("/registergame 200"));
+            Until(() => SAO.Get().isLoggedIn && Log().Contains("/registergame 200"));
             Play.Do("click LocationController.ComputerClick", "wait 0.6", "click PuzzleController.ButtonClick Geometry");
             PuzzleController c = UnityEngine.Object.FindObjectOfType<PuzzleController>();
             Play.Do("screen");
@@ -58,8 +61,8 @@ public class PuzzleTests
             Assert.True(Play.Printed("FeedbackText: Good work on geometry: only a few slips left."));
             Assert.Equal(new[] { "StarOn", "StarOn", "StarOff" }, Sprites(c.stars));
             Assert.True(Play.Printed("[log] GeometryHighScoreEvent 2"));
-            Until(() => ServiceLog.ToString().Contains("/event 200 10800"));
-            Assert.Contains("POST /event 200 10800", ServiceLog.ToString());
+            Until(() => Log().Contains("/event 200 10800"));
+            Assert.Contains("POST /event 200 10800", Log());
 
             // After a restart the menu button shows the saved stars; back leaves a running test for the menu, the menu for the office.
             c = Open(save);
