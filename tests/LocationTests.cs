@@ -83,6 +83,9 @@ public class LocationTests
         Visit("Office", ("$OfficeMariaConversation", 1));
         Play.Do("wait 2", "screen");
         Assert.False(Button("Computer").isEnabled);
+        Assert.Null(Get("$TrailerComputerConversation"));
+        Assert.Equal("MainMenu", SceneLoader.Get().scenes[1]);
+        Assert.Equal("Empty", Icon("Maria"));
         Assert.True(Play.Printed("Name: Maria"));
         Assert.False(Play.Printed("Name: Computer"));
 

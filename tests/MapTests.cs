@@ -58,10 +58,9 @@ public class MapTests
     public void OfficeAndTrailerSeedTheirCountersAndTheComputerOnlyOnceAllIsComplete()
     {
         Menu();
-        Set("$LastVisitedLocation", "Construction");
         Go("Map");
         Play.Do("click MapController.LocationClick Office", "wait 1.1");
-        Assert.True(Play.Printed("[log] Construction"));
+        Assert.Equal("Office", Get("$LastVisitedLocation").str);
         Assert.True(Play.Printed("[scene] OfficeTransition"));
         Assert.Equal(1f, Get("$OfficeFredConversation").num);
         Assert.Equal(1f, Get("$OfficeMariaConversation").num);
@@ -70,6 +69,10 @@ public class MapTests
         Assert.Null(Get("$OfficeComputerConversation"));
 
         Set("$AllConversationComplete", true);
+        Go("Map");
+        Play.Do("click MapController.LocationClick Office");
+        Assert.True(Play.Printed("[log] Office"));
+        Assert.True(Get("$OfficeComputerNewConversation").b);
         Go("Map");
         Play.Do("click MapController.LocationClick Trailer", "wait 1.1");
         Assert.True(Play.Printed("[scene] TrailerMap"));
