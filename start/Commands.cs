@@ -92,17 +92,28 @@ public static class Commands
         return System.Convert.ChangeType(arg, t, C);
     }
 
-    /// <summary>The active scene, then every active text and picked art on it and on the kept objects (not those scaled to nothing).</summary>
+    /// <summary>
+    /// The active scene, then every visible text and picked art on it and on the kept objects: not
+    /// those scaled to nothing or under a canvas group faded out.
+    /// </summary>
     public static void Screen()
     {
         World.Print("[screen] " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        foreach (GameObject g in Ordered())
+        foreach (GameObject g in Ordered().Where(Visible))
         {
             foreach (Text t in g.GetComponents<Text>())
-                if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text) && t.transform.lossyScale.x != 0) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
+                if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
             // Art other than an image's own placeholder (a star, an icon the game picked) shows as [sprite].
             foreach (Image i in g.GetComponents<Image>())
-                if (i.isActiveAndEnabled && i.sprite != null && i.sprite.name != g.name && i.transform.lossyScale.x != 0) World.Print("  " + g.name + ": [" + i.sprite.name + "]");
+                if (i.isActiveAndEnabled && i.sprite != null && i.sprite.name != g.name) World.Print("  " + g.name + ": [" + i.sprite.name + "]");
         }
+    }
+
+    static bool Visible(GameObject g)
+    {
+        if (g.transform.lossyScale.x == 0) return false;
+        for (Transform t = g.transform; t != null; t = t.parent)
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup c && c.alpha < 0.01f) return false;
+        return true;
     }
 }

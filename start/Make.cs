@@ -53,6 +53,15 @@ public static class Make
         return a;
     }
 
+    /// <summary>A WidgetShowHide whose clip fades its canvas group in over length seconds, starting at alpha.</summary>
+    public static WidgetShowHide Fading(GameObject g, float alpha, float length = 0.5f)
+    {
+        WidgetShowHide w = g.AddComponent<WidgetShowHide>();
+        g.GetComponent<CanvasGroup>().alpha = alpha;
+        Animation(g, "Fade", length).clip.SetCurve("", typeof(CanvasGroup), "alpha", AnimationCurve.Linear(0, 0, length, 1));
+        return w;
+    }
+
     /// <summary>Missing art: a blank placeholder sprite.</summary>
     public static Sprite Sprite(string name)
     {

@@ -53,7 +53,7 @@ public static partial class Scenes
             answer.text = Make.Text("Answer" + (i + 1) + "Text", answer.transform);
             ui.answerBubbles[i] = answer;
         }
-        ui.continueLabel = Fading(Make.Text("ContinueLabel", canvas.transform, "Tap to continue").gameObject, 0);
+        ui.continueLabel = Make.Fading(Make.Text("ContinueLabel", canvas.transform, "Tap to continue").gameObject, 0, 0.25f);
 
         GameObject phoneObject = Make.UI("Phone", canvas.transform, 640, 360, 400, 600);
         Make.Animation(phoneObject, "PhoneOpen", 0.5f);
@@ -65,7 +65,7 @@ public static partial class Scenes
         phone.scrollView = list.AddComponent<CanvasGroup>();
         // The movie buttons, named by their movies (no labels, so `screen` stays short).
         foreach (string name in new[] { "HardHats", "Ladders" }) Make.Button(name, list.transform);
-        phone.clearMask = Fading(Make.Image("ClearMask", canvas.transform).gameObject, 0);
+        phone.clearMask = Make.Fading(Make.Image("ClearMask", canvas.transform).gameObject, 0, 0.25f);
         controller.phone = phone;
 
         controller.prefabLoader = Make.Obj("Models").AddComponent<DialoguePrefabLoader>();
@@ -78,13 +78,5 @@ public static partial class Scenes
         bubble.transform.position = new Vector3(x, 560, 0);
         bubble.text = Make.Text(name + "Text", bubble.transform);
         return bubble;
-    }
-
-    /// <summary>A WidgetShowHide with its fade clip, starting at the given alpha.</summary>
-    static WidgetShowHide Fading(GameObject g, float alpha)
-    {
-        g.AddComponent<CanvasGroup>().alpha = alpha;
-        Make.Animation(g, "Fade", 0.25f);
-        return g.AddComponent<WidgetShowHide>();
     }
 }

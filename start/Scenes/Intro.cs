@@ -14,7 +14,7 @@ public static partial class Scenes
 
         SwapImages swap = Make.Image("IntroImage", canvas.transform).gameObject.AddComponent<SwapImages>();
         swap.introImages = new[] { Make.Sprite("Intro1"), Make.Sprite("Intro2"), Make.Sprite("Intro3") };
-        swap.fadeMask = ShowHide(Make.Image("FadeMask", canvas.transform).gameObject, 1);
+        swap.fadeMask = Make.Fading(Make.Image("FadeMask", canvas.transform).gameObject, 1);
 
         swap.speechBubble = Make.Image("SpeechBubble", canvas.transform, active: false).gameObject.AddComponent<DialogueSpeechBubble>();
         swap.speechBubble.text = Make.Text("JackieText", swap.speechBubble.transform);
@@ -24,17 +24,8 @@ public static partial class Scenes
             "Let's take a ride and meet the crew."
         };
 
-        swap.continueLabel = ShowHide(Make.Text("ContinueLabel", canvas.transform, "Press any key to continue").gameObject, 0);
-        swap.continueText = ShowHide(Make.Text("ContinueText", canvas.transform, "Continue", active: false).gameObject, 0);
-    }
-
-    /// <summary>A WidgetShowHide with its fade clip, starting at the given alpha.</summary>
-    static WidgetShowHide ShowHide(GameObject g, float alpha)
-    {
-        WidgetShowHide w = g.AddComponent<WidgetShowHide>();
-        g.GetComponent<CanvasGroup>().alpha = alpha;
-        Make.Animation(g, "Fade", 0.5f).clip.SetCurve("", typeof(CanvasGroup), "alpha", AnimationCurve.Linear(0, 0, 0.5f, 1));
-        return w;
+        swap.continueLabel = Make.Fading(Make.Text("ContinueLabel", canvas.transform, "Press any key to continue").gameObject, 0);
+        swap.continueText = Make.Fading(Make.Text("ContinueText", canvas.transform, "Continue", active: false).gameObject, 0);
     }
 
     [Scene("IntroTransition_01")]

@@ -68,9 +68,7 @@ public static partial class Scenes
     static WidgetShowHide Panel(string name, Transform parent, bool shown)
     {
         GameObject g = Make.UI(name, parent, w: 1280, h: 720);
-        g.AddComponent<CanvasGroup>().alpha = shown ? 1 : 0;
-        Make.Animation(g, "Fade", 0.25f);
-        WidgetShowHide w = g.AddComponent<WidgetShowHide>();
+        WidgetShowHide w = Make.Fading(g, shown ? 1 : 0, 0.25f);
         w.affectInteractable = w.affectBlocksRaycast = true;
         return w;
     }

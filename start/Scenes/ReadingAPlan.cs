@@ -103,8 +103,7 @@ public static partial class Scenes
         GameObject Panel(string name, Transform parent = null)
         {
             GameObject g = Make.UI(name, parent, 640, 360, 800, 500);
-            g.AddComponent<WidgetShowHide>();
-            Make.Animation(g);
+            Make.Fading(g, 1);
             return g;
         }
 

@@ -16,8 +16,7 @@ public static partial class Scenes
         GameObject Panel(string name, string text)
         {
             GameObject g = Make.UI(name, null, 640, 360, 800, 500);
-            g.AddComponent<WidgetShowHide>();
-            Make.Animation(g);
+            Make.Fading(g, 1);
             if (text != null) Make.Text(name + "Text", g.transform, text);
             return g;
         }
