@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Calnoro.SkillArcade;
 using Xunit;
@@ -13,15 +11,7 @@ public class PuzzleTests
     static readonly TextWriter ServiceOut = TextWriter.Synchronized(ServiceLog);
     /// <summary>What the in-process service printed, read under the writer's own lock.</summary>
     static string Log() { lock (ServiceOut) return ServiceLog.ToString(); }
-    static readonly Lazy<string> Service = new Lazy<string>(() =>
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        AccountServer.Build(port, Path.Combine(AppContext.BaseDirectory, "accounts.json")).StartAsync().Wait();
-        return "http://127.0.0.1:" + port;
-    });
+    static readonly Lazy<string> Service = new Lazy<string>(Account.Start);
 
     /// <summary>Frames run until done, with real time for the service's replies.</summary>
     static void Until(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) { Play.Do("wait 0.1"); Thread.Sleep(10); } }
