@@ -25,7 +25,14 @@ public static partial class Scenes
         return t;
     }
 
-    static T Anim<T>(string name, Transform parent) where T : SAOAnimatorShowHide => Make.UI(name, parent).AddComponent<T>();
+    /// <summary>A panel whose animator shows it at IsShow 1 and hides it at 2; it starts hidden.</summary>
+    static T Anim<T>(string name, Transform parent, string parameter = "IsShow") where T : SAOAnimatorShowHide
+    {
+        T t = Make.UI(name, parent).AddComponent<T>();
+        (t.GetComponent<CanvasGroup>() ?? t.gameObject.AddComponent<CanvasGroup>()).alpha = 0;
+        t.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { parameter = parameter, alphas = { [1] = 1, [2] = 0 } };
+        return t;
+    }
 
     static SAOCircle Circle(string name, Transform parent)
     {
@@ -120,7 +127,7 @@ public static partial class Scenes
         note.messageIcons = new[] { Make.Sprite("ApplicationIcon"), Make.Sprite("GameIcon"), Make.Sprite("InformationIcon") };
 
         // The certificate e-mail: the confirm box (its own animator parameter) and the sent notice.
-        SAOAnimatorShowHide confirm = Anim<SAOAnimatorShowHide>("EmailConfirm", r);
+        SAOAnimatorShowHide confirm = Anim<SAOAnimatorShowHide>("EmailConfirm", r, "IsEmailShow");
         confirm.isEmailChickenbox = true;
         sao.emailChickenBoxLabel = Make.Text("EmailConfirmLabel", confirm.transform);
         sao.emailSentNotification = Anim<SAOAnimatorShowHide>("EmailSent", r);

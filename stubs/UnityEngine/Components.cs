@@ -147,8 +147,13 @@ namespace UnityEngine
         }
     }
 
-    public class RuntimeAnimatorController : Object { }
-    /// <summary>Keeps the parameters it is given; no state machine runs.</summary>
+    /// <summary>A plain controller: when its integer parameter takes a value it lists, the object's canvas group takes that alpha.</summary>
+    public class RuntimeAnimatorController : Object
+    {
+        public string parameter;
+        public Dictionary<int, float> alphas = new Dictionary<int, float>();
+    }
+    /// <summary>Keeps the parameters it is given; no state machine runs beyond the plain controller's alphas.</summary>
     public class Animator : Behaviour
     {
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -157,7 +162,12 @@ namespace UnityEngine
         public void SetTrigger(string n) => parameters[n] = true;
         public void ResetTrigger(string n) => parameters.Remove(n);
         public void SetBool(string n, bool v) => parameters[n] = v;
-        public void SetInteger(string n, int v) => parameters[n] = v;
+        public void SetInteger(string n, int v)
+        {
+            parameters[n] = v;
+            RuntimeAnimatorController c = runtimeAnimatorController;
+            if (c != null && c.parameter == n && c.alphas.TryGetValue(v, out float alpha)) GetComponent<CanvasGroup>().alpha = alpha;
+        }
         public void SetFloat(string n, float v) => parameters[n] = v;
         public bool GetBool(string n) => parameters.TryGetValue(n, out object v) && v is bool b && b;
         public int GetInteger(string n) => parameters.TryGetValue(n, out object v) && v is int i ? i : 0;
