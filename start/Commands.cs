@@ -94,7 +94,7 @@ public static class Commands
 
     /// <summary>
     /// The active scene, then every visible text and picked art on it and on the kept objects: not
-    /// those scaled to nothing or under a canvas group faded out.
+    /// those scaled to nothing, fully transparent or under a canvas group faded out.
     /// </summary>
     public static void Screen()
     {
@@ -102,10 +102,10 @@ public static class Commands
         foreach (GameObject g in Ordered().Where(Visible))
         {
             foreach (Text t in g.GetComponents<Text>())
-                if (t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text)) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
+                if (t.isActiveAndEnabled && t.color.a >= 0.01f && !string.IsNullOrEmpty(t.text)) World.Print("  " + g.name + ": " + t.text.Replace("\n", "\\n"));
             // Art other than an image's own placeholder (a star, an icon the game picked) shows as [sprite].
             foreach (Image i in g.GetComponents<Image>())
-                if (i.isActiveAndEnabled && i.sprite != null && i.sprite.name != g.name) World.Print("  " + g.name + ": [" + i.sprite.name + "]");
+                if (i.isActiveAndEnabled && i.color.a >= 0.01f && i.sprite != null && i.sprite.name != g.name) World.Print("  " + g.name + ": [" + i.sprite.name + "]");
         }
     }
 
