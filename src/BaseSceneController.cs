@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BaseSceneController : MonoBehaviour
 {
-    public Profile profile;
+    public Profile profile => Profile.Get();
     public Data data;
 
     void Start()
@@ -17,7 +17,6 @@ public class BaseSceneController : MonoBehaviour
 
     public virtual void Initialize()
     {
-        profile = Profile.Get();
         data = Data.Get();
     }
 

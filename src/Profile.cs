@@ -149,10 +149,10 @@ public class Profile : ISerializationCallbackReceiver {
 				Debug.Log("Profile loaded");
 			} else {
 				Debug.Log("Empty profile created");
-				// A new profile shares the item lists of Data rather than copying them, so later
-				// unlocks also change those lists.
+				// A new profile takes a copy of Data's item lists, so unlocks and views change the
+				// profile alone.
 				instance = new Profile();
-				Data data = Data.Get();
+				Data data = JsonUtility.FromJson<Data>(JsonUtility.ToJson(Data.Get()));
 				instance.informations = data.informations;
 				instance.applications = data.applications;
 				instance.games = data.games;
@@ -166,7 +166,7 @@ public class Profile : ISerializationCallbackReceiver {
 	/// </summary>
 	public static void Reset() {
 		instance = new Profile();
-		Data data = Data.Get();
+		Data data = JsonUtility.FromJson<Data>(JsonUtility.ToJson(Data.Get()));
 		instance.informations = data.informations;
 		instance.applications = data.applications;
 		instance.games = data.games;

@@ -25,4 +25,26 @@ public class MainMenuTests
         Assert.True(Play.Printed("[open] https://www.example.org/"));
         Assert.True(Play.Printed("NonInteractiveIntroduction"));
     }
+
+    [Fact]
+    public void AfterResetASignedInPlayerStartsAtTheIntroductionAgain()
+    {
+        Play.Start("MainMenu");
+        Play.Do("wait 0.2");
+        Profile.Get().SetValue("$IsNonInteractiveIntroductionDone", new Yarn.Value(true));
+        Calnoro.SkillArcade.SAO.Get().isLoggedIn = true;
+        Play.Do("click Menu.ResetButton", "click Menu.CheckWhereToGo", "wait 0.6");
+        Assert.True(Play.Printed("[scene] NonInteractiveIntroduction"));
+    }
+
+    [Fact]
+    public void ResetGivesBackAViewedLinkAsNew()
+    {
+        Play.Start("MainMenu", Account.Start());
+        Account.SignIn();
+        Play.Do("click Content.OpenContent Links", "click LinkItem(Clone)#1.Click");
+        Assert.False(Profile.Get().informations[0].isNew);
+        Play.Do("click Menu.ResetButton");
+        Assert.True(Profile.Get().informations[0].isNew);
+    }
 }
