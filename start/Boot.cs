@@ -15,8 +15,6 @@ public class SceneAttribute : Attribute
 
 public static class Boot
 {
-    /// <summary>Where the overlay's account service is; the start option --service sets it.</summary>
-    public static string ServiceUrl;
     static readonly string BackEndRoot = Calnoro.SkillArcade.SAOBackEnd.RootUrl, AssetRoot = Calnoro.SkillArcade.SAOAsset.RootUrl;
 
     public static void Start(string saveFolder, string serviceUrl = null, string firstScene = "Splash")
@@ -27,7 +25,6 @@ public static class Boot
         Application.persistentDataPath = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-save");
         Directory.CreateDirectory(Application.persistentDataPath);
         PlayerPrefs.Forget();
-        ServiceUrl = serviceUrl;
         Calnoro.SkillArcade.SAOBackEnd.RootUrl = serviceUrl ?? BackEndRoot;
         Calnoro.SkillArcade.SAOAsset.RootUrl = serviceUrl == null ? AssetRoot : serviceUrl + "/badges";
         ClearStatics();

@@ -71,9 +71,9 @@ public static class Make
     }
 
     /// <summary>The "Main Camera", at (x, y, z) looking along +z.</summary>
-    public static Camera Camera(Transform parent = null, float x = 0, float y = 0, float z = -10)
+    public static Camera Camera(float x = 0, float y = 0, float z = -10)
     {
-        GameObject g = Obj("Main Camera", parent);
+        GameObject g = Obj("Main Camera");
         g.tag = "MainCamera";
         g.transform.position = new Vector3(x, y, z);
         return g.AddComponent<Camera>();

@@ -1,17 +1,7 @@
-using System.Collections.Generic;
 using Xunit;
 
 public class AnswerGameTests
 {
-    /// <summary>Starts at a mini-game opened from a dialogue: the history holds the dialogue, the profile the counter.</summary>
-    internal static void FromDialogue(string game, string dialogue, string counter, float value)
-    {
-        Play.Start(game);
-        SceneLoader.Get().scenes = new List<string> { game, dialogue };
-        if (counter != null) Profile.Get().SetValue(counter, new Yarn.Value(value));
-        Profile.Get().SetValue("$StartNode", new Yarn.Value("CarpenterVal1"));
-    }
-
     [Theory]
     [InlineData("CalculateSide", "ConstructionDialogue", "$ConstructionManuelConversation", 2, "B", "ConstructionManuel2B2")]
     [InlineData("CorrectOrder", "OfficeDialogue", "$OfficeMariaConversation", 1, "C", "OfficeMaria1A3")]
@@ -24,10 +14,10 @@ public class AnswerGameTests
     [InlineData("ReadingARuler", "ConstructionDialogue", null, 0, "C", "CarpenterVal1")]
     public void AnAnswerSetsTheNodeAndTheDialogueGoesOnThere(string game, string dialogue, string counter, float value, string answer, string node)
     {
-        FromDialogue(game, dialogue, counter, value);
+        Play.FromDialogue(game, dialogue, counter, value);
+        Play.Set("$StartNode", "CarpenterVal1");
         Play.Do("wait 0.1", "click " + game + "Controller.ButtonClick " + answer, "wait 1");
         Assert.Equal(node, Profile.Get().GetValue("$StartNode").str);
         Assert.True(Play.Printed("[scene] " + dialogue));
-        Assert.False(Play.Printed("[error]"));
     }
 }

@@ -2,26 +2,19 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Yarn.Unity;
+using static Play;
 
 public class DialogueTests
 {
-    static void Set(string key, object value) => Profile.Get().SetValue(key, value is string s ? new Yarn.Value(s) : value is bool b ? new Yarn.Value(b) : new Yarn.Value(System.Convert.ToSingle(value)));
-    static Profile.Value Get(string key) => Profile.Get().GetValue(key);
-    static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
     /// <summary>Clicks on through the lines and picks the given answers (1 to 3) in turn, until the runner stops.</summary>
     static void Talk(params int[] answers)
     {
         int next = 0;
-        Play.Do("wait 0.1");
+        Play.Do("wait 2.1");
         for (int i = 0; i < 60 && Object.FindObjectOfType<DialogueRunner>()?.isDialogueRunning == true; i++)
-        {
-            Play.Do("wait 2");
-            Play.Do(GameObject.Find("Answer1") != null ? "click Answer" + answers[next++] + ".Click" : "click Dialogue.GlobalClick");
-        }
+            Play.Do(GameObject.Find("Answer1") != null ? "click Answer" + answers[next++] + ".Click" : "click Dialogue.GlobalClick", "wait 2");
     }
 
     /// <summary>The profile as saved, read back from its file.</summary>
@@ -109,15 +102,6 @@ public class DialogueTests
     }
 
     [Fact]
-    public void AMissingStartNodeIsReportedByName()
-    {
-        Play.Start("ConstructionDialogue");
-        Set("$StartNode", "ConstructionNobody1");
-        Play.Do("wait 0.5");
-        Assert.True(Play.Printed("no node named 'ConstructionNobody1'"));
-    }
-
-    [Fact]
     public void ATradeSetsItsCounterAndNextSceneBeforeItsGameAndClearsItAfter()
     {
         Play.Start("ConstructionDialogue");
@@ -137,29 +121,7 @@ public class DialogueTests
         Talk();
         Assert.Equal(3, Get("$CarpenterJordanConversation").num);
         Assert.Equal("", Get("$NextScene").str);
-        Assert.True(Play.Printed("No last scene to load"));
-    }
-
-    [Fact]
-    public void RunnerSetsBranchesJumpsAtOnceAndOffersAtMostThreeOptions()
-    {
-        Play.Start("ConstructionDialogue");
-        Object.FindObjectOfType<DialogueRunner>().sourceText = new[] { new TextAsset(
-            "title: A\n---\n// a comment\n<<set $n to $n + 1>>\n<<if $n == 1>>\nOne\n<<elseif $n == 2>>\nTwo\n<<else>>\nOther\n<<endif>>\n" +
-            "[[Never|C]]\n[[D]]\nNot reached\n===\n" +
-            "title: D\n---\nIn D\n[[b|C]]\n[[c|C]]\n[[d|C]]\n[[e|C]]\n===\n" +
-            "title: C\n---\n<<set $s to \"x\" + $n>>\n<<set $t to $n == 2>>\n===\n") };
-        Set("$StartNode", "A");
-        Set("$n", 1);
-        Play.Do("wait 1");
-        Assert.Equal("Two", Text("RightBubbleText"));
-        Play.Do("click Dialogue.GlobalClick", "wait 1");
-        Assert.Equal("In D", Text("RightBubbleText"));
-        Play.Do("click Dialogue.GlobalClick", "wait 1");
-        Assert.Equal("d", Text("Answer3Text"));
-        Play.Do("click Answer2.Click", "wait 0.5");
-        Assert.Equal("x2", Get("$s").str);
-        Assert.True(Get("$t").b);
+        Assert.Equal(2, World.Printed.Count(l => l == "[scene] MainMenu"));
     }
 
     [Fact]

@@ -33,6 +33,7 @@ public class IntroTests
         Assert.True(Play.Printed("[scene] Map"));
 
         Play.Start("IntroTransition_02");
+        Play.Set("$Location", "Construction");
         Play.Do("wait 13.9");
         Assert.False(Play.Printed("[scene] ConstructionMap"));
         Play.Do("wait 0.2");
@@ -40,6 +41,7 @@ public class IntroTests
 
         // Four seconds, then the load's own one-second delay.
         Play.Start("OfficeTransition");
+        Play.Set("$Location", "Office");
         Play.Do("wait 4.9");
         Assert.False(Play.Printed("[scene] OfficeMap"));
         Play.Do("wait 0.2");

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 using static MapTests;
+using static Play;
 
 public class LocationTests
 {

@@ -1,18 +1,13 @@
 using Calnoro.SkillArcade;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class MapTests
 {
-    // Events go to a closed local port: no test reaches the addresses the code names.
-    const string NoService = "http://127.0.0.1:9";
-
     /// <summary>The main menu puts the overlay in place, as on every way into a scene; then the scene loads.</summary>
-    internal static void Menu() { Play.Start("MainMenu", NoService); Play.Do("wait 0.5"); }
+    internal static void Menu() { Play.Start("MainMenu"); Play.Do("wait 0.5"); }
     internal static void Go(string scene) { SceneLoader.Get().LoadScene(scene); Play.Do("wait 0.1"); }
-    internal static void Set(string key, object v) =>
-        Profile.Get().SetValue(key, v is bool b ? new Yarn.Value(b) : v is string s ? new Yarn.Value(s) : new Yarn.Value(System.Convert.ToSingle(v)));
-    internal static Profile.Value Get(string key) => Profile.Get().HasValue(key) ? Profile.Get().GetValue(key) : null;
     static GameObject Find(string name) => Commands.Find(name);
     static AnimationState Clip(string button) => Find(button).GetComponent<Animation>()["LocationButtonShow"];
 
@@ -39,6 +34,7 @@ public class MapTests
         Play.Do("click MapController.GlobalClick");
         Assert.Equal(0, banner.GetInteger("IsShow"));
 
+        Play.Expect("Unkown location: Nowhere");
         Play.Do("click MapController.LocationClick Nowhere");
         Assert.True(Play.Printed("[error] Unkown location: Nowhere"));
         Assert.Null(Get("$LastVisitedLocation"));

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Calnoro.SkillArcade;
 using Xunit;
 
@@ -13,14 +12,11 @@ public class PuzzleTests
     static string Log() { lock (ServiceOut) return ServiceLog.ToString(); }
     static readonly Lazy<string> Service = new Lazy<string>(Account.Start);
 
-    /// <summary>Frames run until done, with real time for the service's replies.</summary>
-    static void Until(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) { Play.Do("wait 0.1"); Thread.Sleep(10); } }
-
     /// <summary>The practice tests opened from the office's computer (the office loads the overlay).</summary>
     static PuzzleController Open(string save = null)
     {
-        if (save == null) Play.Start("OfficeMap", Service.Value);
-        else Boot.Start(save, Service.Value, "OfficeMap");
+        Play.Start("OfficeMap", Service.Value, save);
+        Play.Set("$Location", "Office");
         Play.Do("wait 0.1", "click LocationController.ComputerClick", "wait 0.6");
         return UnityEngine.Object.FindObjectOfType<PuzzleController>();
     }
@@ -35,8 +31,9 @@ public class PuzzleTests
         try
         {
             string save = Play.Start("OfficeMap", Service.Value);
+            Play.Set("$Location", "Office");
             Play.Do("wait 0.1", "click SAOGhost.SkillArcadeButtonClick", "wait 0.5", "type EmailInput test@example.com", "type PasswordInput password", "click SAOGhost.SignInButtonClick");
-            Until(() => SAO.Get().isLoggedIn && Log().Contains("/registergame 200"));
+            Play.Until(() => SAO.Get().isLoggedIn && Log().Contains("/registergame 200"));
             Play.Do("click LocationController.ComputerClick", "wait 0.6", "click PuzzleController.ButtonClick Geometry");
             PuzzleController c = UnityEngine.Object.FindObjectOfType<PuzzleController>();
             Play.Do("screen");
@@ -51,7 +48,7 @@ public class PuzzleTests
             Assert.True(Play.Printed("FeedbackText: Good work on geometry: only a few slips left."));
             Assert.Equal(new[] { "StarOn", "StarOn", "StarOff" }, Sprites(c.stars));
             Assert.True(Play.Printed("[log] GeometryHighScoreEvent 2"));
-            Until(() => Log().Contains("/event 200 10800"));
+            Play.Until(() => Log().Contains("/event 200 10800"));
             Assert.Contains("POST /event 200 10800", Log());
 
             // After a restart the menu button shows the saved stars; back leaves a running test for the menu, the menu for the office.

@@ -4,17 +4,11 @@ using Xunit;
 public class ReadingAPlanTests
 {
     // Pixels: the pieces wait at (240, 460) and (240, 260); the form's front centre is (640, 360).
-    static void Start(float conversation)
-    {
-        Play.Start("ReadingAPlan");
-        Profile.Get().SetValue("$CarpenterValConversation", new Yarn.Value(conversation));
-        SceneLoader.Get().scenes.AddRange(new[] { "ReadingAPlan", "ConstructionDialogue" });
-    }
+    static void Start(float conversation) => Play.FromDialogue("ReadingAPlan", counter: "$CarpenterValConversation", value: conversation);
 
     static void Drag(int x, int y, int toX, int toY) =>
         Play.Do($"touch {x} {y}", $"touch {(x + toX) / 2} {(y + toY) / 2} moved", $"touch {toX} {toY} moved", $"touch {toX} {toY} ended");
 
-    static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
     static float Turn() => GameObject.Find("Form").transform.rotation.eulerAngles.y;
 
     [Fact]
@@ -32,8 +26,8 @@ public class ReadingAPlanTests
         Drag(240, 460, 590, 360);
         Drag(240, 260, 690, 360);
         Play.Do("wait 1.5");
-        Assert.Equal("2", Text("CorrectParts"));
-        Assert.Equal("2", Text("TotalParts"));
+        Assert.Equal("2", Play.Text("CorrectParts"));
+        Assert.Equal("2", Play.Text("TotalParts"));
         Play.Do("click ScorePanel.OnNextButtonClick", "wait 4.9");
 
         // Level 2: D is on the back; a left swipe and the left arrow turn the form 90 degrees each.
@@ -54,9 +48,9 @@ public class ReadingAPlanTests
         Play.Do("wait 1.5", "click ScorePanel.OnNextButtonClick", "wait 0.5");
 
         Assert.True(Play.Printed("[log] Game Over!"));
-        Assert.Equal("3", Text("FinalScore"));
-        Assert.Equal("GREAT JOB!", Text("FeedbackTitle"));
-        Assert.Equal("You nailed it!", Text("FeedbackText"));
+        Assert.Equal("3", Play.Text("FinalScore"));
+        Assert.Equal("GREAT JOB!", Play.Text("FeedbackTitle"));
+        Assert.Equal("You nailed it!", Play.Text("FeedbackText"));
         Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
         Assert.Equal("CarpenterVal3A1", Profile.Get().GetValue("$StartNode").str);
         Assert.True(Play.Printed("[scene] ConstructionDialogue"));
@@ -72,11 +66,11 @@ public class ReadingAPlanTests
         Assert.False(GameObject.Find("ScorePanel").GetComponent<WidgetShowHide>().isShow);
         Play.Do("wait 2");
         Assert.True(GameObject.Find("ScorePanel").GetComponent<WidgetShowHide>().isShow);
-        Assert.Equal("1", Text("CorrectParts"));
+        Assert.Equal("1", Play.Text("CorrectParts"));
         Play.Do("click ScorePanel.OnNextButtonClick", "wait 21", "click ScorePanel.OnNextButtonClick", "wait 21",
             "click ScorePanel.OnNextButtonClick", "wait 0.5");
-        Assert.Equal("0", Text("FinalScore"));
-        Assert.Equal("NOT QUITE.", Text("FeedbackTitle"));
+        Assert.Equal("0", Play.Text("FinalScore"));
+        Assert.Equal("NOT QUITE.", Play.Text("FeedbackTitle"));
         Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
         Assert.Equal("CarpenterValRepeat3A1", Profile.Get().GetValue("$StartNode").str);
     }

@@ -6,12 +6,7 @@ public class RouteTests
 {
     // Tile (x, y) lies at pixel (440 + 100 x, 560 - 100 y). Level 1's road: (0,0) (1,0) (1,1) (1,2)
     // (2,2) (3,2) (3,3) (4,3). The plan shows it for 1 + 3 s, the level lasts 1 + 10 s.
-    static void Start(float conversation)
-    {
-        Play.Start("RouteGame");
-        Profile.Get().SetValue("$LaborerJamieConversation", new Yarn.Value(conversation));
-        SceneLoader.Get().scenes.AddRange(new[] { "RouteGame", "ConstructionDialogue" });
-    }
+    static void Start(float conversation) => Play.FromDialogue("RouteGame", counter: "$LaborerJamieConversation", value: conversation);
 
     static Image Tile(int x, int y) => GameObject.Find("Tile" + x + y).GetComponent<Image>();
 

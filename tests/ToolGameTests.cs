@@ -11,10 +11,9 @@ public class ToolGameTests
     [InlineData("TrowelToolSelection", "$MasonQuinnConversation", 2, "click TrowelToolSelectionController.ToolClick SquareTrowel", "MasonQuinn2A1")]
     public void ATapOnAToolOrItsButtonSetsTheNodeAndTheDialogueGoesOnThere(string game, string counter, float value, string pick, string node)
     {
-        AnswerGameTests.FromDialogue(game, "ConstructionDialogue", counter, value);
+        Play.FromDialogue(game, "ConstructionDialogue", counter, value);
         Play.Do("wait 0.1", "touch 640 600 ended", pick, "wait 1");
         Assert.Equal(node, Profile.Get().GetValue("$StartNode").str);
         Assert.True(Play.Printed("[scene] ConstructionDialogue"));
-        Assert.False(Play.Printed("[error]"));
     }
 }

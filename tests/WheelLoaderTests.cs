@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class WheelLoaderTests
@@ -9,15 +8,13 @@ public class WheelLoaderTests
     // stopper at 22.
     static void Start()
     {
-        Play.Start("WheelLoader");
-        SceneLoader.Get().scenes.AddRange(new[] { "WheelLoader", "ConstructionDialogue" });
+        Play.FromDialogue("WheelLoader");
         Play.Do("key", "click Controller.StartClick");
     }
 
     static void Swipe(int dy) => Play.Do("touch 640 300", $"touch 640 {300 + dy} moved", $"touch 640 {300 + dy} ended");
 
     static WheelLoader Loader => Object.FindObjectOfType<WheelLoader>();
-    static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     [Fact]
     public void RocksScoopedAndDumpedAtTheStopperSendTheWinNode()
@@ -36,8 +33,8 @@ public class WheelLoaderTests
         Assert.Equal(3, Loader.scoop.transform.childCount);
         Play.Do("wait 2.5");
         Assert.Null(GameObject.Find("Rock"));
-        Assert.Equal("GREAT!", Text("FeedbackTitle"));
-        Assert.Equal("Rocks delivered: 3", Text("FeedbackBody"));
+        Assert.Equal("GREAT!", Play.Text("FeedbackTitle"));
+        Assert.Equal("Rocks delivered: 3", Play.Text("FeedbackBody"));
         Play.Do("wait 3.1");
         Assert.Equal("OperatorShannon2A1", Profile.Get().GetValue("$StartNode").str);
         Assert.True(Play.Printed("[scene] ConstructionDialogue"));
@@ -48,7 +45,7 @@ public class WheelLoaderTests
     {
         Start();
         Play.Do("wait 6.5");
-        Assert.Equal("YOU CRASHED!", Text("FeedbackTitle"));
+        Assert.Equal("YOU CRASHED!", Play.Text("FeedbackTitle"));
         Assert.False(GameObject.Find("Body").GetComponent<BoxCollider>().enabled);
         Assert.Equal("crash3", GameObject.Find("Accident").GetComponent<SpriteRenderer>().sprite.name);
         Play.Do("wait 3.1");
@@ -69,7 +66,7 @@ public class WheelLoaderTests
         Swipe(-100);
         Assert.Equal(0, Loader.currentPos);
         Play.Do("wait 9.5");
-        Assert.Equal("NO ROCKS COLLECTED", Text("FeedbackTitle"));
+        Assert.Equal("NO ROCKS COLLECTED", Play.Text("FeedbackTitle"));
 
         // Restart reloads the scene: a fresh loader, which also stops at the top lane.
         Play.Do("click Feedback.RestartWheelLoader", "wait 0.1");

@@ -10,7 +10,6 @@ public static partial class Scenes
         GameObject menu = Make.UI("Menu");
         OverlayLoader(menu);
         menu.AddComponent<MainMenuController>();
-        Make.Text("Title", menu.transform, "FUTURE CONSTRUCTION MANAGERS");
         Make.Text("StartLabel", Make.Button("StartButton", menu.transform).transform, "Start");
         Make.Text("ResetLabel", Make.Button("ResetButton", menu.transform).transform, "Reset");
         Make.Text("CreditsLabel", Make.Button("CreditsButton", menu.transform).transform, "Credits");

@@ -10,7 +10,7 @@ public static partial class Scenes
     [Scene("Map")]
     static void Map()
     {
-        Camera cam = Make.Camera(null, 0, 20, -40);
+        Camera cam = Make.Camera(0, 20, -40);
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
 
         // The camera drag sits under everything else on the canvas.

@@ -9,12 +9,10 @@ public static partial class Scenes
     static GameObject overlayPrefab;
 
     /// <summary>Adds a SAOLoader with the overlay prefab to host (the scene controller's object).</summary>
-    public static SAOLoader OverlayLoader(GameObject host)
+    public static void OverlayLoader(GameObject host)
     {
-        SAOLoader loader = host.AddComponent<SAOLoader>();
         if (overlayPrefab == null) overlayPrefab = World.Asset(BuildOverlay); // once a world: a reset destroys it
-        loader.prefab = overlayPrefab;
-        return loader;
+        host.AddComponent<SAOLoader>().prefab = overlayPrefab;
     }
 
     static T Tween<T>(string name, Transform parent, bool shown) where T : SAOAlphaTween
