@@ -12,6 +12,12 @@ public class BaseSceneController : MonoBehaviour
 
     void Start()
     {
+        // The scene starts dark and a FadeController in it clears the screen.
+        FadeController fade = FindObjectOfType<FadeController>();
+        if (fade != null)
+        {
+            fade.FadeIn(0.5f);
+        }
         Initialize();
     }
 

@@ -62,6 +62,19 @@ public static class Make
         return w;
     }
 
+    /// <summary>The full-screen fader the scene controllers fade out and in: its tween darkens or clears the raw image, which blocks clicks while dark.</summary>
+    public static void Fader()
+    {
+        GameObject g = UI("Fader", null, w: 1280, h: 720);
+        FadeController f = g.AddComponent<FadeController>();
+        f.faderImage = g.AddComponent<RawImage>();
+        f.faderImage.color = Color.black;
+        f.tweenAlpha = g.AddComponent<TweenAlpha>();
+        // It starts dark, its tween at the end, so FadeIn plays the tween back to clear.
+        f.tweenAlpha.duration = 0;
+        f.tweenAlpha.PlayForward();
+    }
+
     /// <summary>Missing art: a blank placeholder sprite.</summary>
     public static Sprite Sprite(string name)
     {

@@ -29,6 +29,7 @@ public static partial class Scenes
     static void AnswerGame<T>(string scene, string question, System.Action<T, string> click, params string[] letters) where T : BaseSceneController
     {
         Make.Camera();
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
         T controller = Make.Obj(scene + "Controller").AddComponent<T>();
         Make.Text("Question", canvas.transform, question);

@@ -20,6 +20,7 @@ public static partial class Scenes
     static void DialogueScene(string background)
     {
         Make.Camera();
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
         Make.Image(background, canvas.transform);
 

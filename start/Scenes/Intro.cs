@@ -10,6 +10,7 @@ public static partial class Scenes
     {
         // SwapImages finds the controller on Camera.main.
         Make.Camera().gameObject.AddComponent<NonInteractiveIntroductionController>();
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
 
         SwapImages swap = Make.Image("IntroImage", canvas.transform).gameObject.AddComponent<SwapImages>();
@@ -32,6 +33,7 @@ public static partial class Scenes
     static void IntroTransition_01()
     {
         Make.Camera().gameObject.AddComponent<CarSceneController>();
+        Make.Fader();
         Make.Obj("Car");
     }
 
@@ -39,6 +41,7 @@ public static partial class Scenes
     static void IntroTransition_02()
     {
         Make.Camera().gameObject.AddComponent<DroneSceneController>();
+        Make.Fader();
         Make.Obj("Drone");
     }
 
@@ -46,6 +49,7 @@ public static partial class Scenes
     static void OfficeTransition()
     {
         Make.Camera().gameObject.AddComponent<OfficeTransitionController>();
+        Make.Fader();
         Make.Obj("Office");
     }
 }

@@ -17,6 +17,7 @@ public static partial class Scenes
     static void Location(string location, params string[] characters)
     {
         Make.Camera();
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
         LocationSceneController controller = Make.Obj("LocationController").AddComponent<LocationSceneController>();
         OverlayLoader(controller.gameObject);

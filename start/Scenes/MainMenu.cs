@@ -7,6 +7,7 @@ public static partial class Scenes
     static void MainMenu()
     {
         Make.Camera();
+        Make.Fader();
         GameObject menu = Make.UI("Menu");
         OverlayLoader(menu);
         menu.AddComponent<MainMenuController>();

@@ -11,6 +11,7 @@ public static partial class Scenes
     static void Map()
     {
         Camera cam = Make.Camera(null, 0, 20, -40);
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
 
         // The camera drag sits under everything else on the canvas.

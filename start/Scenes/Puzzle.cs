@@ -17,6 +17,7 @@ public static partial class Scenes
     static void Puzzle()
     {
         Make.Camera();
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
         PuzzleController c = Make.Obj("PuzzleController").AddComponent<PuzzleController>();
         c.title = Make.Text("Title", canvas.transform, "Practice Tests");

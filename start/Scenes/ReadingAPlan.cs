@@ -13,6 +13,7 @@ public static partial class Scenes
     static void ReadingAPlan()
     {
         GameObject cam = Make.Camera().gameObject;
+        Make.Fader();
         CarpenterGameManager manager = cam.AddComponent<CarpenterGameManager>();
         ReadingAPlanController controller = cam.AddComponent<ReadingAPlanController>();
         manager.levelData = cam.AddComponent<LevelData>();

@@ -5,6 +5,7 @@ public static partial class Scenes
     static void Splash()
     {
         Make.Camera().gameObject.AddComponent<SplashSceneController>();
+        Make.Fader();
         Make.Image("Logo", null);
     }
 }

@@ -28,6 +28,7 @@ public static partial class Scenes
     static void ToolGame<C, T>(string scene, params string[] names) where C : BaseSceneController where T : MonoBehaviour
     {
         Make.Camera();
+        Make.Fader();
         GameObject canvas = Make.UI("Canvas", null, w: 1280, h: 720);
         Make.Text("Title", canvas.transform, "Pick the right tool");
         dynamic controller = Make.Obj(scene + "Controller").AddComponent<C>();

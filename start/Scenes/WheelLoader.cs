@@ -12,6 +12,7 @@ public static partial class Scenes
     static void WheelLoader()
     {
         Make.Camera();
+        Make.Fader();
 
         GameObject Panel(string name, string text)
         {
