@@ -93,6 +93,23 @@ public class DialogueTests
     }
 
     [Fact]
+    public void ThePhoneIsOnScreenOnlyFromItsCommandToItsClosingAndItsButtonsPlayTheirMovies()
+    {
+        Play.Start("TrailerDialogue");
+        Set("$StartNode", "TrailerLisa1");
+        Play.Do("wait 2", "screen");
+        Assert.False(Play.Printed("Label: HardHats"));
+        Play.Do("click Dialogue.GlobalClick", "wait 2", "click Dialogue.GlobalClick", "wait 0.6", "screen");
+        Assert.True(Play.Printed("Back: Back") && Play.Printed("Label: HardHats") && Play.Printed("Label: Ladders"));
+        GameObject.Find("Ladders").GetComponent<Button>().onClick.Invoke();
+        Play.Do("wait 0.1");
+        Assert.True(Play.Printed("[movie] Ladders"));
+        World.Printed.Clear();
+        Play.Do("click Phone.BackClick", "click Phone.BackClick", "wait 0.6", "screen");
+        Assert.False(Play.Printed("Label: HardHats") || Play.Printed("Back: Back"));
+    }
+
+    [Fact]
     public void AProfileCommandUnlocksItsItemAndShowsTheNotification()
     {
         Play.Start("TrailerDialogue");

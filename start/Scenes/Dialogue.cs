@@ -56,16 +56,25 @@ public static partial class Scenes
         }
         ui.continueLabel = Make.Fading(Make.Text("ContinueLabel", canvas.transform, "Tap to continue").gameObject, 0, 0.25f);
 
+        // The phone's clip scales it up from nothing as it opens and back down as it closes.
         GameObject phoneObject = Make.UI("Phone", canvas.transform, 640, 360, 400, 600);
-        Make.Animation(phoneObject, "PhoneOpen", 0.5f);
+        phoneObject.transform.localScale = Vector3.zero;
+        Animation a = Make.Animation(phoneObject, "PhoneOpen", 0.5f);
+        foreach (string axis in new[] { "x", "y", "z" }) a.clip.SetCurve("", typeof(Transform), "localScale." + axis, AnimationCurve.Linear(0, 0, 0.5f, 1));
         DialoguePhone phone = phoneObject.AddComponent<DialoguePhone>();
         GameObject movie = Make.Obj("Movie", phoneObject.transform);
         movie.AddComponent<MeshRenderer>().enabled = false;
         phone.movieControl = movie.AddComponent<MediaPlayerCtrl>();
+        Make.Text("Back", phoneObject.transform, "Back");
         GameObject list = Make.UI("MovieList", phoneObject.transform);
         phone.scrollView = list.AddComponent<CanvasGroup>();
-        // The movie buttons, named by their movies (no labels, so `screen` stays short).
-        foreach (string name in new[] { "HardHats", "Ladders" }) Make.Button(name, list.transform);
+        // The movie buttons, named and labelled by their movies, play them.
+        foreach (string name in new[] { "HardHats", "Ladders" })
+        {
+            Button b = Make.Button(name, list.transform);
+            b.onClick.AddListener(() => phone.PlayMovie(name));
+            Make.Text("Label", b.transform, name);
+        }
         phone.clearMask = Make.Fading(Make.Image("ClearMask", canvas.transform).gameObject, 0, 0.25f);
         controller.phone = phone;
 
