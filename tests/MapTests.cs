@@ -27,8 +27,9 @@ public class MapTests
         Assert.Equal(Vector3.zero, Find("Office").transform.localScale);
         Animator banner = SAO.Get().topPanelB.GetComponent<Animator>();
         banner.SetInteger("IsShow", 0);
-        Play.Do("click MapController.GlobalClick");
+        Play.Do("click MapController.GlobalClick", "screen");
         Assert.Equal(1, banner.GetInteger("IsShow"));
+        Assert.True(Play.Printed("TopPanelBText: Sign in to visit the locations."));
 
         SAO.Get().isLoggedIn = true;
         Play.Do("wait 2");

@@ -106,7 +106,8 @@ public class OverlayTests
     {
         Play.Start("MainMenu", Account.Start());
         Account.SignIn();
-        Play.Do("click Content.OpenContent Links");
+        Play.Do("click Content.OpenContent Links", "screen");
+        Assert.True(Play.Printed("LinkNewIcon: [NewIcon]") && Play.Printed("LinkNewIcon: [LockIcon]"));
         Assert.Equal(new[] { "Tap here to view", "Tap here to view", "Keep exploring to unlock" }, Commands.Find("LinksPanel").GetComponentsInChildren<RALTATIAContentLinkItem>().Select(i => i.link.text));
         Assert.Equal("1", Account.Text("LinksTabCount"));
         Play.Do("click LinkItem(Clone)#3.Click", "click LinkItem(Clone)#1.Click");
@@ -114,8 +115,9 @@ public class OverlayTests
         Assert.True(Play.Printed("[webview] https://www.example.org/safety?threeDigitZip=94105"));
         Assert.Equal(0, Commands.Find("LinksTabCircle").GetComponent<CanvasGroup>().alpha);
 
-        Play.Do("click Content.OpenContent Applications");
+        Play.Do("click Content.OpenContent Applications", "screen");
         Assert.Equal("Opportunities", Account.Text("ContentTitle"));
+        Assert.True(Play.Printed("ApplicationLockIcon: [LockIcon]"));
         Assert.Equal(new[] { true, false, false }, Commands.Find("OpportunitiesPanel").GetComponentsInChildren<Button>().Select(b => b.interactable));
         Play.Do("click ApplicationItem(Clone)#1.Click");
         Assert.True(Play.Printed("[webview] https://www.example.org/apply/apprenticeship?threeDigitZip=94105"));

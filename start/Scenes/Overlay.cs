@@ -88,6 +88,7 @@ public static partial class Scenes
         sao.topPanelA = Anim<SAOTopPanel>("TopPanelA", r);
         sao.topPanelA.mask = Anim<SAOAnimatorShowHide>("TopMaskA", r);
         sao.topPanelB = Anim<SAOTopPanel>("TopPanelB", r);
+        Make.Text("TopPanelBText", sao.topPanelB.transform, "Sign in to visit the locations.");
         sao.topPanelB.mask = Anim<SAOAnimatorShowHide>("TopMaskB", r);
 
         // The main panel: sign-in fields, the profile panel with its circles, a loading cover.
@@ -183,6 +184,8 @@ public static partial class Scenes
         RALTATIAContentLinkItem link = Make.UI("LinkItem", holder).AddComponent<RALTATIAContentLinkItem>();
         link.main = content;
         link.icon = Make.UI("LinkNewIcon", link.transform).AddComponent<SAOHighlightIcon>();
+        link.icon.normalSprite = Make.Sprite("LockIcon");
+        link.icon.highlightSprite = Make.Sprite("NewIcon");
         link.title = Make.Text("LinkTitle", link.transform);
         link.link = Make.Text("LinkText", link.transform);
         content.panels[0].gameObject.AddComponent<RALTATIAContentLinksPanel>().prefab = link;
@@ -190,6 +193,8 @@ public static partial class Scenes
         RALTATIAContentGameItem game = Make.Button("GameItem", holder).gameObject.AddComponent<RALTATIAContentGameItem>();
         game.main = content;
         game.newIcon = Make.UI("GameNewIcon", game.transform).AddComponent<SAOHighlightIcon>();
+        game.newIcon.normalSprite = Make.Sprite("LockIcon");
+        game.newIcon.highlightSprite = Make.Sprite("NewIcon");
         game.mainIcon = Make.Image("GameImage", game.transform);
         game.title = Make.Text("GameItemTitle", game.transform);
         game.lockSprite = Make.Sprite("Lock");
@@ -198,6 +203,8 @@ public static partial class Scenes
         RALTATIAContentApplicationItem app = Make.UI("ApplicationItem", holder).AddComponent<RALTATIAContentApplicationItem>();
         app.main = content;
         app.lockIcon = Make.UI("ApplicationLockIcon", app.transform).AddComponent<SAOHighlightIcon>();
+        app.lockIcon.normalSprite = Make.Sprite("LockIcon");
+        app.lockIcon.highlightSprite = Make.Sprite("NewIcon");
         app.mainIcon = Make.Image("ApplicationImage", app.transform);
         app.title = Make.Text("ApplicationTitle", app.transform);
         app.description = Make.Text("ApplicationDescription", app.transform);
