@@ -7,7 +7,7 @@ public class MapTests
 {
     /// <summary>The main menu puts the overlay in place, as on every way into a scene; then the scene loads.</summary>
     internal static void Menu() { Play.Start("MainMenu"); Play.Do("wait 0.5"); }
-    internal static void Go(string scene) { SceneLoader.Get().LoadScene(scene); Play.Do("wait 0.1"); }
+    internal static void Go(string scene) { SceneLoader.Get().LoadScene(scene); Play.Do("wait 0.2"); }
     static GameObject Find(string name) => Commands.Find(name);
     static AnimationState Clip(string button) => Find(button).GetComponent<Animation>()["LocationButtonShow"];
 
@@ -22,8 +22,9 @@ public class MapTests
         Assert.Equal(Vector3.zero, Find("Office").transform.localScale);
         Animator banner = SAO.Get().topPanelB.GetComponent<Animator>();
         banner.SetInteger("IsShow", 0);
-        Play.Do("click MapController.GlobalClick");
+        Play.Do("click MapController.GlobalClick", "screen");
         Assert.Equal(1, banner.GetInteger("IsShow"));
+        Assert.True(Play.Printed("TopPanelBText: Sign in to visit the locations."));
 
         SAO.Get().isLoggedIn = true;
         Play.Do("wait 2");
