@@ -37,7 +37,7 @@ public class ReadingAPlanTests
         Play.Do("click ScorePanel.OnNextButtonClick", "wait 4.9");
 
         // Level 2: D is on the back; a left swipe and the left arrow turn the form 90 degrees each.
-        Play.Do("touch 900 100", "touch 300 100 moved", "touch 300 100 ended", "wait 0.6");
+        Play.Do("touch 900 100", "touch 890 100 moved", "touch 300 100 moved", "touch 300 100 ended", "wait 0.6");
         Assert.Equal(90, Turn(), 1);
         Play.Do("key LeftArrow", "wait 0.6");
         Assert.Equal(180, Turn(), 1);

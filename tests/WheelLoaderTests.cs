@@ -14,7 +14,8 @@ public class WheelLoaderTests
         Play.Do("key", "click Controller.StartClick");
     }
 
-    static void Swipe(int dy) => Play.Do("touch 640 300", $"touch 640 {300 + dy} moved", $"touch 640 {300 + dy} ended");
+    // The drag begins 10 pixels on, where its travel is measured from.
+    static void Swipe(int dy) => Play.Do("touch 640 300", $"touch 640 {300 + System.Math.Sign(dy) * 10} moved", $"touch 640 {300 + dy} moved", $"touch 640 {300 + dy} ended");
 
     static WheelLoader Loader => Object.FindObjectOfType<WheelLoader>();
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
@@ -80,5 +81,16 @@ public class WheelLoaderTests
         Swipe(100);
         Assert.Equal(2, Loader.currentPos);
         Assert.False(Profile.Get().HasValue("$StartNode"));
+    }
+
+    [Fact]
+    public void ATapScoopsAndASwipeDoesNot()
+    {
+        Start();
+        Play.Do("wait 1.3");
+        Swipe(100);
+        Assert.False(Loader.loaderAnim.GetBool("scoop"));
+        Play.Do("touch 640 300", "touch 640 300 ended");
+        Assert.True(Loader.loaderAnim.GetBool("scoop"));
     }
 }

@@ -128,6 +128,7 @@ namespace UnityEngine.EventSystems
     {
         static GameObject pressed, hovered;
         static Vector2 pressPosition;
+        static bool dragging;
         static MonoBehaviour host;
         internal static void Reset() { pressed = hovered = null; host = null; }
         internal static MonoBehaviour Host()
@@ -162,16 +163,21 @@ namespace UnityEngine.EventSystems
             if (t.phase == TouchPhase.Began)
             {
                 pressed = under; pressPosition = t.position; data.pressPosition = t.position; data.pointerPress = pressed;
+                dragging = false;
                 Fire(pressed, EventTriggerType.PointerDown, data);
-                Fire(pressed, EventTriggerType.BeginDrag, data);
             }
-            else if (t.phase == TouchPhase.Moved) Fire(pressed, EventTriggerType.Drag, data);
+            else if (t.phase == TouchPhase.Moved)
+            {
+                // As in the engine, a drag begins once the touch is 10 pixels (the drag threshold) from where it went down.
+                if (!dragging && (dragging = (t.position - pressPosition).magnitude >= 10)) Fire(pressed, EventTriggerType.BeginDrag, data);
+                if (dragging) Fire(pressed, EventTriggerType.Drag, data);
+            }
             else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
             {
                 Fire(pressed, EventTriggerType.PointerUp, data);
                 if (under == pressed) Fire(pressed, EventTriggerType.PointerClick, data);
                 Fire(under, EventTriggerType.Drop, data);
-                Fire(pressed, EventTriggerType.EndDrag, data);
+                if (dragging) Fire(pressed, EventTriggerType.EndDrag, data);
                 Fire(hovered, EventTriggerType.PointerExit, data);
                 pressed = hovered = null;
             }
