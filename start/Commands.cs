@@ -62,11 +62,20 @@ public static class Commands
     static GameObject[] Ordered() => UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Walk).ToArray();
     static System.Collections.Generic.IEnumerable<GameObject> Walk(Transform t) => new[] { t.gameObject }.Concat(t.Cast<Transform>().SelectMany(Walk));
 
-    /// <summary>What a button or trigger wired to TARGET's public method does: the method is called with ARG.</summary>
+    /// <summary>
+    /// What a button or trigger wired to TARGET's public method does: the method is called with ARG.
+    /// A TARGET without a method is pressed as the engine presses a button: its onClick fires when it is enabled and interactable.
+    /// </summary>
     public static void Click(string target, string arg)
     {
         int dot = target.LastIndexOf('.');
-        if (dot < 0) throw new CommandException("expected TARGET.Method");
+        if (dot < 0)
+        {
+            Button b = Find(target).GetComponent<Button>() ?? throw new CommandException(target + " has no Button");
+            if (!b.enabled || !b.interactable) throw new CommandException(target + " cannot be pressed");
+            b.onClick.Invoke();
+            return;
+        }
         GameObject g = Find(target.Substring(0, dot));
         string name = target.Substring(dot + 1);
         if (g.GetComponent<Selectable>() is Selectable s && !s.interactable) throw new CommandException(g.name + " is not interactable");

@@ -17,4 +17,13 @@ public class ToolGameTests
         Assert.True(Play.Printed("[scene] ConstructionDialogue"));
         Assert.False(Play.Printed("[error]"));
     }
+
+    [Fact]
+    public void AToolsButtonPicksOnceAndASecondPressChangesNothing()
+    {
+        AnswerGameTests.FromDialogue("SawToolSelection", "ConstructionDialogue", "$CarpenterJordanConversation", 5);
+        Play.Do("wait 0.1", "click HandSawButton", "click BowSawButton", "wait 1");
+        Assert.True(Play.Printed("BowSawButton cannot be pressed"));
+        Assert.Equal("CarpenterJordanRepeat2B2", Profile.Get().GetValue("$StartNode").str);
+    }
 }
