@@ -99,7 +99,8 @@ public class CarpenterGameManager : MonoBehaviour
     public void SetScore()
     {
         // Stops any further drag input on this level's pieces once the score is taken.
-        levelData.data[currentLevel].levelParent.GetComponentInChildren<UnityEngine.EventSystems.EventTrigger>().enabled = false;
+        foreach (UnityEngine.EventSystems.EventTrigger trigger in levelData.data[currentLevel].levelParent.GetComponentsInChildren<UnityEngine.EventSystems.EventTrigger>())
+            trigger.enabled = false;
 
         gameTimer.StopTimer();
 

@@ -80,4 +80,15 @@ public class ReadingAPlanTests
         Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
         Assert.Equal("CarpenterValRepeat3A1", Profile.Get().GetValue("$StartNode").str);
     }
+
+    [Fact]
+    public void PiecesTakeNoDragsOnceTheLevelIsScored()
+    {
+        Start(3);
+        Play.Do("key", "wait 4.7");
+        Drag(240, 460, 590, 360);
+        Play.Do("wait 16");
+        Drag(240, 260, 690, 360);
+        Assert.Equal("1", Text("CorrectParts"));
+    }
 }
