@@ -31,7 +31,7 @@ public class ReadingAPlanTests
         Play.Do("click ScorePanel.OnNextButtonClick", "wait 4.9");
 
         // Level 2: D is on the back; a left swipe and the left arrow turn the form 90 degrees each.
-        Play.Do("touch 900 100", "touch 300 100 moved", "touch 300 100 ended", "wait 0.6");
+        Play.Do("touch 900 100", "touch 890 100 moved", "touch 300 100 moved", "touch 300 100 ended", "wait 0.6");
         Assert.Equal(90, Turn(), 1);
         Play.Do("key LeftArrow", "wait 0.6");
         Assert.Equal(180, Turn(), 1);
@@ -73,5 +73,16 @@ public class ReadingAPlanTests
         Assert.Equal("NOT QUITE.", Play.Text("FeedbackTitle"));
         Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
         Assert.Equal("CarpenterValRepeat3A1", Profile.Get().GetValue("$StartNode").str);
+    }
+
+    [Fact]
+    public void PiecesTakeNoDragsOnceTheLevelIsScored()
+    {
+        Start(3);
+        Play.Do("key", "wait 4.7");
+        Drag(240, 460, 590, 360);
+        Play.Do("wait 16");
+        Drag(240, 260, 690, 360);
+        Assert.Equal("1", Text("CorrectParts"));
     }
 }

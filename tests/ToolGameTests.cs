@@ -16,4 +16,13 @@ public class ToolGameTests
         Assert.Equal(node, Profile.Get().GetValue("$StartNode").str);
         Assert.True(Play.Printed("[scene] ConstructionDialogue"));
     }
+
+    [Fact]
+    public void AToolsButtonPicksOnceAndASecondPressChangesNothing()
+    {
+        AnswerGameTests.FromDialogue("SawToolSelection", "ConstructionDialogue", "$CarpenterJordanConversation", 5);
+        Play.Do("wait 0.1", "click HandSawButton", "click BowSawButton", "wait 1");
+        Assert.True(Play.Printed("BowSawButton cannot be pressed"));
+        Assert.Equal("CarpenterJordanRepeat2B2", Profile.Get().GetValue("$StartNode").str);
+    }
 }
