@@ -64,42 +64,33 @@ public class DialogueTests
         Set("$TrailerLisaConversation", 1);
         Play.Do("wait 2", "click LocationController.CharacterClick Lisa", "wait 1");
         Assert.True(Play.Printed("[scene] TrailerDialogue"));
-        Play.Do("wait 2", "click Dialogue.GlobalClick", "wait 2", "click Dialogue.GlobalClick", "wait 0.5");
+        // The phone and its buttons are on screen only from <<ui|phone>> to its closing.
+        Play.Do("wait 2", "screen");
+        Assert.False(Play.Printed("Label: HardHats"));
+        Play.Do("click Dialogue.GlobalClick", "wait 2", "click Dialogue.GlobalClick", "wait 0.6", "screen");
+        Assert.True(Play.Printed("Back: Back") && Play.Printed("Label: Ladders"));
         DialoguePhone phone = Object.FindObjectOfType<DialoguePhone>();
         Assert.True(phone.clearMask.isShow);
-        Play.Do("click Phone.PlayMovie HardHats", "wait 0.1");
+        Play.Do("click HardHats", "wait 0.1");
         Assert.True(Play.Printed("[movie] HardHats"));
         Assert.True(phone.isPlaying && !phone.scrollView.interactable);
         Play.Do("wait 3.1");
         Assert.False(phone.isPlaying);
         Assert.True(phone.scrollView.interactable);
         // Back while a movie plays stops it and keeps the phone open; a tap outside closes it.
-        Play.Do("click Phone.PlayMovie Ladders", "wait 0.5", "click Phone.BackClick");
+        Play.Do("click Ladders", "wait 0.5", "click Phone.BackClick");
+        Assert.True(Play.Printed("[movie] Ladders"));
         Assert.True(!phone.isPlaying && phone.clearMask.isShow);
         Play.Do("touch 10 10");
         Assert.False(phone.clearMask.isShow);
+        int shown = World.Printed.Count;
+        Play.Do("wait 0.6", "screen");
+        Assert.DoesNotContain(World.Printed.Skip(shown), l => l.Contains("Label: HardHats"));
         Talk();
         Play.Do("wait 0.1");
         Assert.Equal(2, World.Printed.Count(l => l == "[scene] TrailerMap"));
         Assert.Equal(2, Saved().GetValue("$TrailerLisaConversation").num);
         Assert.True(Profile.Get().GetValue("$TrailerLisaUnlockVideo").b);
-    }
-
-    [Fact]
-    public void ThePhoneIsOnScreenOnlyFromItsCommandToItsClosingAndItsButtonsPlayTheirMovies()
-    {
-        Play.Start("TrailerDialogue");
-        Set("$StartNode", "TrailerLisa1");
-        Play.Do("wait 2", "screen");
-        Assert.False(Play.Printed("Label: HardHats"));
-        Play.Do("click Dialogue.GlobalClick", "wait 2", "click Dialogue.GlobalClick", "wait 0.6", "screen");
-        Assert.True(Play.Printed("Back: Back") && Play.Printed("Label: HardHats") && Play.Printed("Label: Ladders"));
-        GameObject.Find("Ladders").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Play.Do("wait 0.1");
-        Assert.True(Play.Printed("[movie] Ladders"));
-        World.Printed.Clear();
-        Play.Do("click Phone.BackClick", "click Phone.BackClick", "wait 0.6", "screen");
-        Assert.False(Play.Printed("Label: HardHats") || Play.Printed("Back: Back"));
     }
 
     [Fact]

@@ -83,6 +83,6 @@ public class ReadingAPlanTests
         Drag(240, 460, 590, 360);
         Play.Do("wait 16");
         Drag(240, 260, 690, 360);
-        Assert.Equal("1", Text("CorrectParts"));
+        Assert.Equal("1", Play.Text("CorrectParts"));
     }
 }

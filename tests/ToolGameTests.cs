@@ -20,7 +20,8 @@ public class ToolGameTests
     [Fact]
     public void AToolsButtonPicksOnceAndASecondPressChangesNothing()
     {
-        AnswerGameTests.FromDialogue("SawToolSelection", "ConstructionDialogue", "$CarpenterJordanConversation", 5);
+        Play.FromDialogue("SawToolSelection", counter: "$CarpenterJordanConversation", value: 5);
+        Play.Expect("BowSawButton cannot be pressed");
         Play.Do("wait 0.1", "click HandSawButton", "click BowSawButton", "wait 1");
         Assert.True(Play.Printed("BowSawButton cannot be pressed"));
         Assert.Equal("CarpenterJordanRepeat2B2", Profile.Get().GetValue("$StartNode").str);

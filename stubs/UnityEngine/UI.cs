@@ -175,7 +175,7 @@ namespace UnityEngine.EventSystems
             else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
             {
                 Fire(pressed, EventTriggerType.PointerUp, data);
-                if (under == pressed) Fire(pressed, EventTriggerType.PointerClick, data);
+                if (under == pressed && !dragging) Fire(pressed, EventTriggerType.PointerClick, data);
                 Fire(under, EventTriggerType.Drop, data);
                 if (dragging) Fire(pressed, EventTriggerType.EndDrag, data);
                 Fire(hovered, EventTriggerType.PointerExit, data);
