@@ -11,8 +11,6 @@ public abstract class UITweener : MonoBehaviour
     public UnityEvent onFinished = new UnityEvent();
     protected float factor;
     bool playing, forward = true;
-
-    public bool isPlaying => playing;
     public void PlayForward() => Play(true);
     public void PlayReverse() => Play(false);
     public void Play(bool forward) { this.forward = forward; playing = true; if (duration <= 0) Step(1); }

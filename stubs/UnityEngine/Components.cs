@@ -17,9 +17,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public const float PixelsPerUnit = 100f;
-        public float fieldOfView = 60, orthographicSize = 5;
-        public bool orthographic;
-        public Color backgroundColor;
         public static Camera main =>
             World.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled)
                 .OrderBy(c => c.CompareTag("MainCamera") ? 0 : 1).FirstOrDefault();
@@ -27,12 +24,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 p) =>
             transform.position + transform.right * ((p.x - Screen.width / 2f) / PixelsPerUnit) + transform.up * ((p.y - Screen.height / 2f) / PixelsPerUnit) + transform.forward * p.z;
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward);
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 d = w - transform.position;
-            float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
-            return new Vector3(Dot(d, transform.right) * PixelsPerUnit + Screen.width / 2f, Dot(d, transform.up) * PixelsPerUnit + Screen.height / 2f, Dot(d, transform.forward));
-        }
     }
 
     public class Texture : Object { public int width, height; }
@@ -55,26 +46,23 @@ namespace UnityEngine
         public Vector2 pivot;
         public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, rect = r, pivot = pivot, name = t?.name };
     }
-    public class Material : Object { public Color color = Color.white; public Texture mainTexture; }
 
     public class Mesh : Object
     {
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
         public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
     }
-    public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh { get => mesh; set => mesh = value; } }
-    public class Renderer : Component { public bool enabled = true; public Material material = new Material(); }
+    public class MeshFilter : Component { public Mesh mesh; }
+    public class Renderer : Component { public bool enabled = true; }
     public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
+    public class SpriteRenderer : Renderer { public Sprite sprite; }
 
     [Serializable]
     public class AnimationClip : Object
     {
         public float length = 1;
         internal List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
-        public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
         /// <summary>Only Transform "localScale.x/y/z" and CanvasGroup "alpha" curves are played.</summary>
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { if (type == typeof(Transform) || type == typeof(CanvasGroup)) curves.Add((relativePath, propertyName, curve)); }
@@ -84,9 +72,8 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public float time, speed = 1, length, weight = 1;
+        public float time, speed = 1, length;
         public bool enabled;
-        public float normalizedTime { get => length > 0 ? time / length : 1; set => time = value * length; }
     }
 
     /// <summary>Named clips; Play runs the state's time by its speed until it leaves 0..length.</summary>
@@ -96,8 +83,6 @@ namespace UnityEngine
         public bool playAutomatically;
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         List<AnimationClip> clips = new List<AnimationClip>();
-
-        public void AddClip(AnimationClip c, string name) { clips.Add(new AnimationClip(name, c.length)); clip = clip ?? c; }
         AnimationClip Find(string n) => clip != null && clip.name == n ? clip : clips.FirstOrDefault(c => c.name == n);
         public AnimationState this[string n]
         {
@@ -109,7 +94,6 @@ namespace UnityEngine
             }
         }
         public bool isPlaying => states.Values.Any(s => s.enabled);
-        public bool IsPlaying(string n) => this[n]?.enabled == true;
         public bool Play() => clip != null && Play(clip.name);
         public bool Play(string n)
         {
@@ -120,10 +104,6 @@ namespace UnityEngine
             s.enabled = true;
             return true;
         }
-        public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
-        public void Stop(string n) { if (this[n] != null) { this[n].enabled = false; this[n].time = 0; } }
-        public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
-        public void Sample() { }
         public IEnumerator GetEnumerator() => states.Values.GetEnumerator();
 
         void Start() { if (playAutomatically) Play(); }
@@ -158,21 +138,15 @@ namespace UnityEngine
     {
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1;
         public void SetTrigger(string n) => parameters[n] = true;
-        public void ResetTrigger(string n) => parameters.Remove(n);
-        public void SetBool(string n, bool v) => parameters[n] = v;
         public void SetInteger(string n, int v)
         {
             parameters[n] = v;
             RuntimeAnimatorController c = runtimeAnimatorController;
             if (c != null && c.parameter == n && c.alphas.TryGetValue(v, out float alpha)) GetComponent<CanvasGroup>().alpha = alpha;
         }
-        public void SetFloat(string n, float v) => parameters[n] = v;
         public bool GetBool(string n) => parameters.TryGetValue(n, out object v) && v is bool b && b;
         public int GetInteger(string n) => parameters.TryGetValue(n, out object v) && v is int i ? i : 0;
-        public float GetFloat(string n) => parameters.TryGetValue(n, out object v) && v is float f ? f : 0;
-        public void Play(string state) => parameters["state"] = state;
     }
 
     public struct Keyframe { public float time, value; public Keyframe(float time, float value) { this.time = time; this.value = value; } }
@@ -181,9 +155,7 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public int length => keys.Length;
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => Linear(t0, v0, t1, v1);
         /// <summary>Straight lines between keys, held flat past the ends; an empty curve gives 0.</summary>
         public float Evaluate(float t)
         {
@@ -208,7 +180,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.GetComponentInParent<Rigidbody>();
     }
 
     public class Collider : Component
@@ -236,17 +207,12 @@ namespace UnityEngine
     {
         public bool useGravity, isKinematic;
         public Vector3 velocity;
-        public float mass = 1, drag;
-        public void AddForce(Vector3 f) => velocity += f / mass;
-        public void MovePosition(Vector3 p) => transform.position = p;
     }
 
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity) => PhysicsWorld.Cast(ray, out hit, maxDistance);
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity) => PhysicsWorld.Cast(ray, out _, maxDistance);
-        public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float maxDistance = float.PositiveInfinity) => PhysicsWorld.Cast(new Ray(origin, dir), out hit, maxDistance);
     }
 
     /// <summary>Gravity on bodies and trigger messages when boxes start or stop overlapping.</summary>
@@ -313,7 +279,7 @@ namespace UnityEngine
         }
     }
 
-    public class Canvas : Behaviour { public float scaleFactor = 1; public int sortingOrder; }
+    public class Canvas : Behaviour { public float scaleFactor = 1; }
     public class CanvasGroup : Behaviour { public float alpha = 1; public bool blocksRaycasts = true, interactable = true; }
 
     /// <summary>A real HTTP request run in the background; STATUS holds the status line as the engine gives it.</summary>
@@ -350,7 +316,6 @@ namespace UnityEngine
         }
         public bool isDone => task.IsCompleted;
         public string text => System.Text.Encoding.UTF8.GetString(body);
-        public byte[] bytes => body;
         public Texture2D texture { get { Texture2D t = new Texture2D(8, 8); t.LoadImage(body); return t; } }
         public void Dispose() { }
     }

@@ -14,14 +14,9 @@ namespace UnityEngine
     {
         public Type[] types;
         public RequireComponent(Type t) { types = new[] { t }; }
-        public RequireComponent(Type a, Type b) { types = new[] { a, b }; }
     }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
     public class Object
     {
@@ -35,28 +30,18 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
         public static void Destroy(Object o) { if (o != null) World.Destroy(o); }
-        public static void Destroy(Object o, float t) { if (o != null) World.DestroyLater(o, t); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.persistent = true;
         }
-        public static T Instantiate<T>(T original) where T : Object => World.Instantiate(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => World.Instantiate(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => World.Instantiate(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = World.Instantiate(original, null, false);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component).transform;
-            t.position = position; t.rotation = rotation;
-            return copy;
-        }
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => World.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }
@@ -80,11 +65,8 @@ namespace UnityEngine
             World.Register(this);
             foreach (Type t in types) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
-
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelf_;
         public bool activeInHierarchy => activeSelf_ && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public Scene scene => SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -114,7 +96,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -137,7 +118,6 @@ namespace UnityEngine
             return default;
         }
         public bool CompareTag(string t) => tag == t;
-        public void SendMessage(string method, object arg = null) => World.Send(this, method, arg);
 
         /// <summary>An active object by name, or by a path of names separated by '/'.</summary>
         public static GameObject Find(string name)
@@ -160,15 +140,10 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public bool CompareTag(string t) => gameObject.CompareTag(t);
-        public void SendMessage(string method, object arg = null) => gameObject.SendMessage(method, arg);
     }
 
     public class Behaviour : Component
@@ -193,13 +168,8 @@ namespace UnityEngine
         internal List<Coroutine> routines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)World.Send(gameObject, method, null, this));
         public void StopCoroutine(Coroutine c) { if (c != null) c.Stop(); }
-        public void StopCoroutine(IEnumerator e) { foreach (Coroutine c in routines.ToArray()) if (c.root == e) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
-        public void Invoke(string method, float delay) => StartCoroutine(InvokeRoutine(method, delay));
-        IEnumerator InvokeRoutine(string method, float delay) { yield return new WaitForSeconds(delay); World.Call(this, method); }
-        public static void print(object o) => Debug.Log(o);
     }
 
     public class Transform : Component, IEnumerable
@@ -214,8 +184,6 @@ namespace UnityEngine
         public Transform root => parent_ == null ? this : parent_.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public int GetSiblingIndex() => parent_ == null ? 0 : parent_.children.IndexOf(this);
-        public void SetAsLastSibling() { if (parent_ != null) { parent_.children.Remove(this); parent_.children.Add(this); } }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p, bool worldPositionStays = true)
@@ -252,22 +220,15 @@ namespace UnityEngine
             get => parent_ == null ? localRotation : parent_.rotation * localRotation;
             set => localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
-        public void Translate(Vector3 d) => position += rotation * d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 e) => localRotation = localRotation * Quaternion.Euler(e);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
     }
 
     /// <summary>A UI transform. Its rectangle is sizeDelta in screen pixels around its position.</summary>
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
@@ -275,22 +236,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public class WaitUntil : CustomYieldInstruction { Func<bool> f; public WaitUntil(Func<bool> f) { this.f = f; } public override bool keepWaiting => !f(); }
-    public class WaitWhile : CustomYieldInstruction { Func<bool> f; public WaitWhile(Func<bool> f) { this.f = f; } public override bool keepWaiting => f(); }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public WaitForSecondsRealtime(float s) { until = Time.realtimeSinceStartup + s; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
 
     /// <summary>A running coroutine: a stack of enumerators, resumed by World each frame.</summary>
     public class Coroutine : YieldInstruction

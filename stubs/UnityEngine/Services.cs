@@ -13,9 +13,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = World.Step, unscaledDeltaTime = World.Step, time, realtimeSinceStartup, timeScale = 1;
-        public static float fixedDeltaTime = World.Step;
         public static int frameCount;
-        public static float unscaledTime => realtimeSinceStartup;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -30,7 +28,6 @@ namespace UnityEngine
     {
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
         public int tapCount;
     }
 
@@ -52,17 +49,10 @@ namespace UnityEngine
         internal static void Clear() { down.Clear(); anyDown = false; current = new Touch[0]; }
 
         public static bool anyKeyDown => anyDown;
-        public static bool anyKey => anyDown;
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-        public static bool GetKey(KeyCode k) => down.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => false;
         public static int touchCount => current.Length;
         public static Touch[] touches => current.ToArray();
         public static Touch GetTouch(int i) => current[i];
-        public static Vector3 mousePosition => lastTouch;
-        public static bool GetMouseButtonDown(int b) => current.Length > 0 && current[0].phase == TouchPhase.Began;
-        public static bool GetMouseButton(int b) => current.Length > 0 && current[0].phase != TouchPhase.Ended;
-        public static bool GetMouseButtonUp(int b) => current.Length > 0 && current[0].phase == TouchPhase.Ended;
     }
 
     public static class Debug
@@ -70,21 +60,13 @@ namespace UnityEngine
         public static void Log(object m) => World.Print("[log] " + m);
         public static void LogWarning(object m) => World.Print("[warning] " + m);
         public static void LogError(object m) => World.Print("[error] " + m);
-        public static void LogException(Exception e) => LogError(e);
-        public static void DrawRay(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
-
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
         /// <summary>The save folder; the start program sets it.</summary>
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-save");
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
         public static void OpenURL(string url) => World.Print("[open] " + url);
-        public static void Quit() => World.Print("[quit]");
     }
 
     /// <summary>Preferences kept in a JSON file in the save folder, written on every change.</summary>
@@ -113,20 +95,11 @@ namespace UnityEngine
         }
         public static void SetString(string k, string v) { Values[k] = v; Save(); }
         public static string GetString(string k, string d = "") => Values.TryGetValue(k, out string v) ? v : d;
-        public static void SetInt(string k, int v) => SetString(k, v.ToString());
-        public static int GetInt(string k, int d = 0) => int.TryParse(GetString(k), out int v) ? v : d;
-        public static void SetFloat(string k, float v) => SetString(k, v.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        public static float GetFloat(string k, float d = 0) => float.TryParse(GetString(k), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v) ? v : d;
-        public static bool HasKey(string k) => Values.ContainsKey(k);
-        public static void DeleteKey(string k) { Values.Remove(k); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public class TextAsset : Object
     {
         public string text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text ?? "");
-        public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
     }
 
@@ -190,20 +163,14 @@ namespace UnityEngine
             o == null ? "" : JsonSerializer.Serialize(o, o.GetType(), pretty ? new JsonSerializerOptions(options) { WriteIndented = true } : options);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type t) => JsonSerializer.Deserialize(json, t, options);
-        public static void FromJsonOverwrite(string json, object o)
-        {
-            object n = FromJson(json, o.GetType());
-            foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) f.SetValue(o, f.GetValue(n));
-        }
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { LandscapeLeft, AutoRotation }
 
     public static class Screen
     {
         public static int width = 1280, height = 720;
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-        public static float dpi = 160;
     }
 }

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction a) => calls.Add(a);
-        public void RemoveListener(UnityAction a) => calls.Remove(a);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (UnityAction a in calls.ToList()) a(); }
     }
 
@@ -24,7 +22,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) => calls.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 v) { foreach (UnityAction<T0> a in calls.ToList()) a(v); }
     }
@@ -37,53 +34,35 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
         public RectTransform rectTransform { get { if (!(transform is RectTransform)) World.ToRect(gameObject); return (RectTransform)transform; } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
     }
     public class MaskableGraphic : Graphic { }
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public Sprite sprite, overrideSprite;
+        public Sprite sprite;
         public float fillAmount = 1;
-        public bool preserveAspect;
-        public Type type;
-        public void SetNativeSize() { }
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
-    public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; public TextAnchor alignment; }
-    public class Selectable : Behaviour { public bool interactable = true; public Graphic targetGraphic; public Image image => targetGraphic as Image ?? GetComponent<Image>(); }
+    public class RawImage : MaskableGraphic { }
+    public class Text : MaskableGraphic { public string text = ""; }
+    public class Selectable : Behaviour { public bool interactable = true; }
     public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
-    public class Toggle : Selectable { public bool isOn; }
-    public class Slider : Selectable { public float value, minValue, maxValue = 1; }
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         public string text = "";
-        public Text textComponent, placeholder;
-        public SubmitEvent onEndEdit = new SubmitEvent(), onValueChanged = new SubmitEvent();
     }
-    public class ScrollRect : Behaviour { public float verticalNormalizedPosition = 1, horizontalNormalizedPosition; public RectTransform content; public bool vertical = true, horizontal; }
+    public class ScrollRect : Behaviour { public float verticalNormalizedPosition = 1; }
     public class LayoutGroup : Behaviour { }
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-        public Vector2 cellSize = new Vector2(100, 100), spacing;
-        public Constraint constraint;
-        public int constraintCount = 2;
+        public Vector2 cellSize = new Vector2(100, 100);
     }
-    public class HorizontalLayoutGroup : LayoutGroup { }
-    public class VerticalLayoutGroup : LayoutGroup { }
-    public class Mask : Behaviour { }
 }
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
     public static class RectTransformUtility
     {
         /// <summary>UI positions are screen pixels: the rectangle is sizeDelta, scaled, around the transform's position.</summary>
@@ -98,14 +77,13 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, BeginDrag, EndDrag }
 
     public class BaseEventData { }
     public class PointerEventData : BaseEventData
     {
         public Vector2 position, delta, pressPosition;
         public GameObject pointerPress, pointerEnter;
-        public int pointerId;
     }
 
     public class EventTrigger : MonoBehaviour
@@ -129,13 +107,7 @@ namespace UnityEngine.EventSystems
         static GameObject pressed, hovered;
         static Vector2 pressPosition;
         static bool dragging;
-        static MonoBehaviour host;
-        internal static void Reset() { pressed = hovered = null; host = null; }
-        internal static MonoBehaviour Host()
-        {
-            if (host == null) { GameObject g = new GameObject("EventSystem"); DontDestroyOnLoad(g); host = g.AddComponent<EventSystem>(); }
-            return host;
-        }
+        internal static void Reset() { pressed = hovered = null; }
 
         public static GameObject Under(Vector2 p)
         {
@@ -191,10 +163,7 @@ namespace UnityEngine.SceneManagement
     {
         public string name;
         public int buildIndex;
-        public bool IsValid() => name != null;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {

@@ -36,7 +36,6 @@ namespace UnityEngine
 
         /// <summary>Registers a scene's builder; the order of registration gives the build index.</summary>
         public static void RegisterScene(string name, Action builder) { if (!builders.ContainsKey(name)) buildOrder.Add(name); builders[name] = builder; }
-        public static IReadOnlyList<string> Scenes => buildOrder;
         internal static int BuildIndex(string name) => buildOrder.IndexOf(name);
         internal static string SceneAt(int i) => i >= 0 && i < buildOrder.Count ? buildOrder[i] : null;
 
@@ -243,8 +242,6 @@ namespace UnityEngine
         }
 
         internal static void Destroy(Object o) { if (!pendingDestroy.Contains(o)) pendingDestroy.Add(o); }
-        internal static void DestroyLater(Object o, float t) => EventSystem.Host().StartCoroutine(DestroyAfter(o, t));
-        static IEnumerator DestroyAfter(Object o, float t) { yield return new WaitForSeconds(t); if (o != null) Destroy(o); }
 
         public static void DestroyNow(Object o)
         {
