@@ -66,6 +66,8 @@ public class ReadingAPlanTests
         Assert.False(GameObject.Find("ScorePanel").GetComponent<WidgetShowHide>().isShow);
         Play.Do("wait 2");
         Assert.True(GameObject.Find("ScorePanel").GetComponent<WidgetShowHide>().isShow);
+        // Once the score is taken, the level's pieces take no more drags.
+        Drag(240, 260, 690, 360);
         Assert.Equal("1", Play.Text("CorrectParts"));
         Play.Do("click ScorePanel.OnNextButtonClick", "wait 21", "click ScorePanel.OnNextButtonClick", "wait 21",
             "click ScorePanel.OnNextButtonClick", "wait 0.5");
@@ -73,16 +75,5 @@ public class ReadingAPlanTests
         Assert.Equal("NOT QUITE.", Play.Text("FeedbackTitle"));
         Play.Do("click FinalScorePanel.OnNextButtonClick", "wait 1");
         Assert.Equal("CarpenterValRepeat3A1", Profile.Get().GetValue("$StartNode").str);
-    }
-
-    [Fact]
-    public void PiecesTakeNoDragsOnceTheLevelIsScored()
-    {
-        Start(3);
-        Play.Do("key", "wait 4.7");
-        Drag(240, 460, 590, 360);
-        Play.Do("wait 16");
-        Drag(240, 260, 690, 360);
-        Assert.Equal("1", Play.Text("CorrectParts"));
     }
 }

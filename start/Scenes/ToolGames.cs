@@ -1,6 +1,6 @@
 // Scene builders: the tool mini-games. Three 3D tools stand before the camera at screen x 340, 640
 // and 940 (y 360): `touch 640 360 ended` picks the middle one. Each has a button under it that
-// plays the tool's animation and calls the controller: `click SawToolSelectionController.ToolClick HandSaw`.
+// plays the tool's animation and calls the controller: `click HandSawButton` presses it.
 using UnityEngine;
 using UnityEngine.UI;
 
