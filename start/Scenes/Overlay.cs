@@ -179,20 +179,24 @@ public static partial class Scenes
 
         // Item prefabs sit under an inactive holder inside the overlay, so their main is the live content.
         Transform holder = Make.Obj("ItemPrefabs", c, active: false).transform;
+        // An item's icon shows the lock art plain and the new art highlighted.
+        SAOHighlightIcon Icon(string name, Transform item)
+        {
+            SAOHighlightIcon icon = Make.UI(name, item).AddComponent<SAOHighlightIcon>();
+            icon.normalSprite = Make.Sprite("LockIcon");
+            icon.highlightSprite = Make.Sprite("NewIcon");
+            return icon;
+        }
         RALTATIAContentLinkItem link = Make.UI("LinkItem", holder).AddComponent<RALTATIAContentLinkItem>();
         link.main = content;
-        link.icon = Make.UI("LinkNewIcon", link.transform).AddComponent<SAOHighlightIcon>();
-        link.icon.normalSprite = Make.Sprite("LockIcon");
-        link.icon.highlightSprite = Make.Sprite("NewIcon");
+        link.icon = Icon("LinkNewIcon", link.transform);
         link.title = Make.Text("LinkTitle", link.transform);
         link.link = Make.Text("LinkText", link.transform);
         content.panels[0].gameObject.AddComponent<RALTATIAContentLinksPanel>().prefab = link;
 
         RALTATIAContentGameItem game = Make.Button("GameItem", holder).gameObject.AddComponent<RALTATIAContentGameItem>();
         game.main = content;
-        game.newIcon = Make.UI("GameNewIcon", game.transform).AddComponent<SAOHighlightIcon>();
-        game.newIcon.normalSprite = Make.Sprite("LockIcon");
-        game.newIcon.highlightSprite = Make.Sprite("NewIcon");
+        game.newIcon = Icon("GameNewIcon", game.transform);
         game.mainIcon = Make.Image("GameImage", game.transform);
         game.title = Make.Text("GameItemTitle", game.transform);
         game.lockSprite = Make.Sprite("Lock");
@@ -200,9 +204,7 @@ public static partial class Scenes
 
         RALTATIAContentApplicationItem app = Make.UI("ApplicationItem", holder).AddComponent<RALTATIAContentApplicationItem>();
         app.main = content;
-        app.lockIcon = Make.UI("ApplicationLockIcon", app.transform).AddComponent<SAOHighlightIcon>();
-        app.lockIcon.normalSprite = Make.Sprite("LockIcon");
-        app.lockIcon.highlightSprite = Make.Sprite("NewIcon");
+        app.lockIcon = Icon("ApplicationLockIcon", app.transform);
         app.mainIcon = Make.Image("ApplicationImage", app.transform);
         app.title = Make.Text("ApplicationTitle", app.transform);
         app.description = Make.Text("ApplicationDescription", app.transform);
