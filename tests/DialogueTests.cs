@@ -14,7 +14,7 @@ public class DialogueTests
         int next = 0;
         Play.Do("wait 2.1");
         for (int i = 0; i < 60 && Object.FindObjectOfType<DialogueRunner>()?.isDialogueRunning == true; i++)
-            Play.Do(GameObject.Find("Answer1") != null ? "click Answer" + answers[next++] + ".Click" : "click Dialogue.GlobalClick", "wait 2");
+            Play.Do(GameObject.Find("Answer1") != null ? "click Answer" + answers[next++] : "click Dialogue.GlobalClick", "wait 2");
     }
 
     /// <summary>The profile as saved, read back from its file.</summary>
@@ -45,7 +45,7 @@ public class DialogueTests
         Assert.Equal("Let's go to the site!", Text("Answer2Text"));
         Assert.Null(GameObject.Find("Answer3"));
         Assert.NotNull(GameObject.Find("Character/wave"));
-        Play.Do("click Answer1.Click", "wait 2.5");
+        Play.Do("click Answer1", "wait 2.5");
         Assert.Null(GameObject.Find("Answer1"));
         Assert.Equal("We plan the work and keep crews, tools and time in order.", Text("RightBubbleText"));
         Talk();

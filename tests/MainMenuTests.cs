@@ -9,20 +9,19 @@ public class MainMenuTests
         Play.Start("MainMenu");
         Play.Do("wait 0.2");
         Profile.Get().SetValue("$IsNonInteractiveIntroductionDone", new Yarn.Value(true));
-        Play.Do("click Menu.ResetButton");
+        Play.Do("click ResetButton");
         Assert.False(Profile.Get().HasValue("$IsNonInteractiveIntroductionDone"));
         Assert.DoesNotContain("IsNonInteractiveIntroductionDone", System.IO.File.ReadAllText(Application.persistentDataPath + "/profile.json"));
 
         GameObject panel = Commands.Find("Credits").GetComponent<Credits>().creditPanel.gameObject;
         Assert.False(panel.activeSelf);
-        Play.Do("click Credits.TurnOnCredits", "click Credits.ShowCredits", "wait 0.6");
+        Play.Do("click CreditsButton", "wait 0.6");
         Assert.Equal(1, panel.GetComponent<CanvasGroup>().alpha);
-        Play.Do("click Credits.HideCredits", "wait 0.6", "click Credits.TurnOffCredits");
+        Play.Do("click CreditsBackButton", "wait 0.6");
         Assert.Equal(0, panel.GetComponent<CanvasGroup>().alpha);
-        Assert.False(panel.activeSelf);
 
-        Play.Do("click Link.OpenLink https://www.example.org/", "click Menu.CheckWhereToGo", "wait 0.6");
-        Assert.True(Play.Printed("[open] https://www.example.org/"));
+        Play.Do("click Link", "click StartButton", "wait 0.6");
+        Assert.True(Play.Printed("[open] https://university.example/construction-management"));
         Assert.True(Play.Printed("NonInteractiveIntroduction"));
     }
 
@@ -33,7 +32,7 @@ public class MainMenuTests
         Play.Do("wait 0.2");
         Profile.Get().SetValue("$IsNonInteractiveIntroductionDone", new Yarn.Value(true));
         Calnoro.SkillArcade.SAO.Get().isLoggedIn = true;
-        Play.Do("click Menu.ResetButton", "click Menu.CheckWhereToGo", "wait 0.6");
+        Play.Do("click ResetButton", "click StartButton", "wait 0.6");
         Assert.True(Play.Printed("[scene] NonInteractiveIntroduction"));
     }
 

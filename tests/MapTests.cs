@@ -22,7 +22,7 @@ public class MapTests
         Assert.Equal(Vector3.zero, Find("Office").transform.localScale);
         Animator banner = SAO.Get().topPanelB.GetComponent<Animator>();
         banner.SetInteger("IsShow", 0);
-        Play.Do("click MapController.GlobalClick", "screen");
+        Play.Do("click GlobalClick", "screen");
         Assert.Equal(1, banner.GetInteger("IsShow"));
         Assert.True(Play.Printed("TopPanelBText: Sign in to visit the locations."));
 

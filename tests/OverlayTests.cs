@@ -51,7 +51,7 @@ public class OverlayTests
 
         Play.Do("click SAOGhost.ProfileButtonClick", "click SAOGhost.SignUpButtonClick", "click SAOGhost.ForgetPasswordButtonClick");
         Assert.True(Play.Printed("[webview] https://profile.game-service.example/profile/" + SAO.Get().profile.accessToken + "?browser=plugin"));
-        Assert.True(Play.Printed("[webview] https://profile.game-service.example/signup?from=calnorogames.fcm"));
+        Assert.True(Play.Printed("[webview] https://profile.game-service.example/signup?from=" + SAOProfile.GameID));
         Assert.True(Play.Printed("[webview] https://profile.game-service.example/changepassword"));
 
         Play.Do("click SAOGhost.EmailCertificateButton_OnClick", "click SAOGhost.SendCertificateEmailButton_OnClick");
@@ -100,9 +100,9 @@ public class OverlayTests
         Assert.True(Play.Printed("LinkNewIcon: [NewIcon]") && Play.Printed("LinkNewIcon: [LockIcon]"));
         Assert.Equal(new[] { "Tap here to view", "Tap here to view", "Keep exploring to unlock" }, Commands.Find("LinksPanel").GetComponentsInChildren<RALTATIAContentLinkItem>().Select(i => i.link.text));
         Assert.Equal("1", Play.Text("LinksTabCount"));
-        Play.Expect("LinkItem(Clone) is not interactable");
-        Play.Do("click LinkItem(Clone)#3.Click", "click LinkItem(Clone)#1.Click");
-        Assert.True(Play.Printed("[error] click LinkItem(Clone)#3.Click: LinkItem(Clone) is not interactable"));
+        Play.Expect("LinkItem(Clone)#3 cannot be pressed");
+        Play.Do("click LinkItem(Clone)#3", "click LinkItem(Clone)#1");
+        Assert.True(Play.Printed("[error] click LinkItem(Clone)#3: LinkItem(Clone)#3 cannot be pressed"));
         Assert.True(Play.Printed("[webview] https://www.example.org/safety?threeDigitZip=94105"));
         Assert.Equal(0, Commands.Find("LinksTabCircle").GetComponent<CanvasGroup>().alpha);
 
@@ -110,14 +110,14 @@ public class OverlayTests
         Assert.Equal("Opportunities", Play.Text("ContentTitle"));
         Assert.True(Play.Printed("ApplicationLockIcon: [LockIcon]"));
         Assert.Equal(new[] { true, false, false }, Commands.Find("OpportunitiesPanel").GetComponentsInChildren<Button>().Select(b => b.interactable));
-        Play.Do("click ApplicationItem(Clone)#1.Click");
+        Play.Do("click ApplicationItem(Clone)#1");
         Assert.True(Play.Printed("[webview] https://www.example.org/apply/apprenticeship?threeDigitZip=94105"));
 
         // Opening the games tab unlocks every game.
-        Play.Do("click Content.OpenContent Games", "click GameItem(Clone)#3.Click");
+        Play.Do("click Content.OpenContent Games", "click GameItem(Clone)#3");
         Assert.True(Play.Printed("[webview] https://www.example.org/games/routegame"));
         Play.Do("click Content.OpenContent Badges");
-        Assert.True(Play.Printed("[webview] https://profile.game-service.example/profile/" + SAO.Get().profile.accessToken + "?game=calnorogames.fcm&browser=plugin"));
+        Assert.True(Play.Printed("[webview] https://profile.game-service.example/profile/" + SAO.Get().profile.accessToken + "?game=" + SAOProfile.GameID + "&browser=plugin"));
     }
 
     [Fact]

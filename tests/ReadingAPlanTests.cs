@@ -36,14 +36,14 @@ public class ReadingAPlanTests
         Play.Do("key LeftArrow", "wait 0.6");
         Assert.Equal(180, Turn(), 1);
         Drag(240, 260, 640, 360);
-        Play.Do("key RightArrow", "wait 0.6", "click Form.SubtractRotation", "wait 0.6");
+        Play.Do("key RightArrow", "wait 0.6", "click RightButton", "wait 0.6");
         Assert.Equal(0, Turn(), 1);
         Drag(240, 460, 640, 360);
         Play.Do("wait 1.5", "click ScorePanel.OnNextButtonClick", "wait 4.9");
 
         // Level 3: F is on the right side, brought to the front by a right turn.
         Drag(240, 460, 640, 360);
-        Play.Do("click Form.AddRotation", "wait 0.6");
+        Play.Do("click LeftButton", "wait 0.6");
         Drag(240, 260, 640, 360);
         Play.Do("wait 1.5", "click ScorePanel.OnNextButtonClick", "wait 0.5");
 

@@ -51,6 +51,7 @@ public static partial class Scenes
             answer.transform.position = new Vector3(960, 300 - 100 * i, 0);
             answer.uiController = ui;
             answer.index = i;
+            answer.GetComponent<Button>().onClick.AddListener(answer.Click);
             answer.text = Make.Text("Answer" + (i + 1) + "Text", answer.transform);
             ui.answerBubbles[i] = answer;
         }

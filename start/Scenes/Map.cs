@@ -33,6 +33,7 @@ public static partial class Scenes
         };
 
         map.globalClick = Make.Button("GlobalClick", canvas.transform, active: false);
+        map.globalClick.onClick.AddListener(map.GlobalClick);
         ((RectTransform)map.globalClick.transform).sizeDelta = new Vector2(1280, 720);
 
         map.endGamePopup = Make.Image("EndGamePopup", canvas.transform, active: false).gameObject;

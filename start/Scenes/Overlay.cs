@@ -189,6 +189,7 @@ public static partial class Scenes
         }
         RALTATIAContentLinkItem link = Make.UI("LinkItem", holder).AddComponent<RALTATIAContentLinkItem>();
         link.main = content;
+        link.GetComponent<Button>().onClick.AddListener(link.Click);
         link.icon = Icon("LinkNewIcon", link.transform);
         link.title = Make.Text("LinkTitle", link.transform);
         link.link = Make.Text("LinkText", link.transform);
@@ -196,6 +197,7 @@ public static partial class Scenes
 
         RALTATIAContentGameItem game = Make.Button("GameItem", holder).gameObject.AddComponent<RALTATIAContentGameItem>();
         game.main = content;
+        game.GetComponent<Button>().onClick.AddListener(game.Click);
         game.newIcon = Icon("GameNewIcon", game.transform);
         game.mainIcon = Make.Image("GameImage", game.transform);
         game.title = Make.Text("GameItemTitle", game.transform);
@@ -204,6 +206,7 @@ public static partial class Scenes
 
         RALTATIAContentApplicationItem app = Make.UI("ApplicationItem", holder).AddComponent<RALTATIAContentApplicationItem>();
         app.main = content;
+        app.GetComponent<Button>().onClick.AddListener(app.Click);
         app.lockIcon = Icon("ApplicationLockIcon", app.transform);
         app.mainIcon = Make.Image("ApplicationImage", app.transform);
         app.title = Make.Text("ApplicationTitle", app.transform);

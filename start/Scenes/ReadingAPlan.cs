@@ -25,7 +25,11 @@ public static partial class Scenes
             t.triggers.Add(e);
         }
 
+        // The buttons turn the form on screen as the arrow keys do.
         Button left = Make.Button("LeftButton", null), right = Make.Button("RightButton", null);
+        Form Current() => manager.levelData.data[manager.currentLevel].form.GetComponent<Form>();
+        left.onClick.AddListener(() => Current().AddRotation());
+        right.onClick.AddListener(() => Current().SubtractRotation());
 
         // Per level: the targets (name, local position on the form) and the pieces' names.
         (string name, Vector3 at)[][] targets =

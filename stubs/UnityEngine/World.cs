@@ -357,7 +357,9 @@ namespace UnityEngine
 
         static object Remap(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v.GetType().IsValueType || v is Delegate) return v;
+            // A listener on a component of the copied hierarchy calls the copy's component, as a prefab's listeners do.
+            if (v is Delegate f) return f.Target is Object owner && map.TryGetValue(owner, out object copy) ? Delegate.CreateDelegate(f.GetType(), copy, f.Method) : v;
+            if (v == null || v is string || v.GetType().IsValueType) return v;
             if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
             if (map.TryGetValue(v, out object done)) return done;
             Type t = v.GetType();
