@@ -122,12 +122,13 @@ public class DialoguePhone : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first touch is tested, against the phone's rect as seen by Camera.main.
+    /// Only the first touch is tested, in the frame it begins, against the phone's rect as seen by
+    /// Camera.main.
     /// </summary>
     public void HideIfClickedOutside(GameObject phone)
     {
-        //Check if there is an input and pop-up video is visible
-        if (Input.touchCount > 0 && clearMask.isShow)
+        //Check if a touch begins and pop-up video is visible
+        if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began && clearMask.isShow)
         {
             if (!RectTransformUtility.RectangleContainsScreenPoint(phone.GetComponent<RectTransform>(), Input.GetTouch(0).position, Camera.main))
             {

@@ -86,7 +86,10 @@ public class DialogueUIController : Yarn.Unity.DialogueUIBehaviour
             hides[i] = StartCoroutine(answerBubbles[i].HideRoutine());
         }
 
-        yield return hides;
+        foreach (Coroutine hide in hides)
+        {
+            yield return hide;
+        }
 
         continueLabel.Hide(true);
     }

@@ -23,12 +23,13 @@ public class Form : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.RightArrow))
+        // The keys obey the buttons' lock, as the buttons do.
+        if (Input.GetKeyDown(KeyCode.RightArrow) && right.interactable)
         {
             SubtractRotation();
         }
 
-        if (Input.GetKeyDown(KeyCode.LeftArrow))
+        if (Input.GetKeyDown(KeyCode.LeftArrow) && left.interactable)
         {
             AddRotation();
         }

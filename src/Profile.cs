@@ -144,8 +144,11 @@ public class Profile : ISerializationCallbackReceiver {
 		if (instance == null) {
 			if (File.Exists(path)) {
 				StreamReader reader = new StreamReader(path);
-				instance = JsonUtility.FromJson<Profile>(reader.ReadToEnd());
-				reader.Close();
+				try {
+					instance = JsonUtility.FromJson<Profile>(reader.ReadToEnd());
+				} finally {
+					reader.Close();
+				}
 				Debug.Log("Profile loaded");
 			} else {
 				Debug.Log("Empty profile created");

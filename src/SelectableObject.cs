@@ -78,8 +78,9 @@ public class SelectableObject : MonoBehaviour
 
     public void OnTriggerExit(Collider collision)
     {
-        // Leaving any trigger clears the target, even when a different overlap is still active.
-        currentHitTarget = null;
+        // Only leaving the current target clears it; leaving another overlap keeps it.
+        if (collision.gameObject.GetComponent<DropTarget>() == currentHitTarget)
+            currentHitTarget = null;
     }
 
     void OnTriggerEnter(Collider collision)

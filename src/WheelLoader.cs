@@ -131,11 +131,12 @@ public class WheelLoader : MonoBehaviour
         {
 
             // The curve maps elapsed time to a 0..1 blend from the start to the target lane; the
-            // last frame may stop just short of 1.
+            // last frame may stop just short of 1, so the end is set after the loop.
             loader.localPosition = (curve.Evaluate(t / switchTime)) * (to.localPosition - startPos) + startPos;
             t += Time.deltaTime;
             yield return null;
         }
+        loader.localPosition = (curve.Evaluate(1f)) * (to.localPosition - startPos) + startPos;
 
     }
 

@@ -77,9 +77,12 @@ public class DialogueTests
         Play.Do("wait 3.1");
         Assert.False(phone.isPlaying);
         Assert.True(phone.scrollView.interactable);
-        // Back while a movie plays stops it and keeps the phone open; a tap outside closes it.
+        // Back while a movie plays stops it and keeps the phone open, as does a tap outside held
+        // over two frames; another tap outside closes it.
         Play.Do("click Ladders", "wait 0.5", "click Phone.BackClick");
         Assert.True(Play.Printed("[movie] Ladders"));
+        Assert.True(!phone.isPlaying && phone.clearMask.isShow);
+        Play.Do("click HardHats", "wait 0.5", "touch 10 10", "touch 10 10 stationary");
         Assert.True(!phone.isPlaying && phone.clearMask.isShow);
         Play.Do("touch 10 10");
         Assert.False(phone.clearMask.isShow);

@@ -19,12 +19,13 @@ public class ReadingAPlanTests
         Assert.Null(GameObject.Find("Form"));
         Play.Do("key", "wait 4.7");
 
-        // Level 1: piece A dropped on B's target tweens back to its place, then both fit.
+        // Level 1: piece A dropped on B's target tweens back to its place, then both fit; piece B
+        // passes over A's target, then over both, on its way to its own.
         Drag(240, 460, 690, 360);
         Play.Do("wait 1.1");
         Assert.Equal(new Vector3(-4, 1, -1), GameObject.Find("PieceA").transform.position);
+        Play.Do("touch 240 260", "touch 590 360 moved", "touch 640 360 moved", "touch 690 360 moved", "touch 690 360 ended");
         Drag(240, 460, 590, 360);
-        Drag(240, 260, 690, 360);
         Play.Do("wait 1.5");
         Assert.Equal("2", Play.Text("CorrectParts"));
         Assert.Equal("2", Play.Text("TotalParts"));
