@@ -4,6 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Calnoro.SkillArcade;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -81,6 +84,22 @@ public class OverlayTests
         Assert.Equal("Test Player", Play.Text("BannerName"));
         Play.Do("click Menu.CheckWhereToGo", "wait 0.6");
         Assert.True(Play.Printed("Map"));
+
+        // A service that takes the refresh but refuses the profile: the overlay still offers sign-in.
+        var refusing = WebApplication.CreateSlimBuilder();
+        refusing.WebHost.UseUrls("http://127.0.0.1:0");
+        var service = refusing.Build();
+        service.MapPost("/refreshtoken", () => Results.Json(new { code = 10900, data = new { expireDate = long.MaxValue, refreshTokenExpireDate = long.MaxValue } }));
+        service.MapPost("/getprofile", () => Results.Json(new { code = 10603, message = "invalid access token" }));
+        service.StartAsync().Wait();
+        Boot.Start(save, service.Urls.First(), "MainMenu");
+        Play.Do("wait 0.2");
+        Play.Until(() => Play.Text("ErrorMessage").StartsWith("[1"));
+        Play.Do("wait 1.5");
+        Assert.Equal("[10603]: invalid access token", Play.Text("ErrorMessage"));
+        Assert.Equal(0, Commands.Find("LoadingIcon").GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(1, Commands.Find("SkillArcadeButton").GetComponent<CanvasGroup>().alpha);
+        Assert.False(SAO.Get().isLoggedIn);
 
         // A service that does not know the saved token refuses the refresh: the overlay asks for sign-in.
         Boot.Start(save, Account.Start(), "MainMenu");

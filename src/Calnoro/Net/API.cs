@@ -180,6 +180,9 @@ namespace Calnoro.Net
                             SaveCallback(onFinish, new ResponseModel(status, www.responseHeaders, www.text, www.texture));
                         }
                     }
+
+                    // Clean up
+                    www.Dispose();
                 }
             }
 

@@ -467,6 +467,7 @@ namespace Calnoro.SkillArcade
             {
                 errorPanel.Show("Get profile failed...", "[" + response.status.code + "]: " + response.status.message);
                 mainPanel.HideLoading();
+                StartCoroutine(NeedSignIn());
             }
             else
             {
@@ -475,6 +476,7 @@ namespace Calnoro.SkillArcade
                 {
                     errorPanel.Show("Get profile failed...", "[" + body.code + "]: " + body.message);
                     mainPanel.HideLoading();
+                    StartCoroutine(NeedSignIn());
                 }
                 else
                 {
@@ -528,8 +530,8 @@ namespace Calnoro.SkillArcade
         }
 
         /// <summary>
-        /// Clears the queue entry before its image loads; if the image fails, showingBadge stays
-        /// true and no later badge is shown.
+        /// Clears the queue entry before its image loads; if the image fails, the badge is skipped
+        /// as if its panel were closed, so the next one can show.
         /// </summary>
         public void ShowBadge()
         {
@@ -548,6 +550,7 @@ namespace Calnoro.SkillArcade
             if (response.status.isError)
             {
                 DebugLog("Get badge image error: " + response.status.code + ": " + response.status.message);
+                BadgePanel_OnClose();
             }
             else
             {

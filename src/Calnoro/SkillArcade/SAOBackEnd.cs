@@ -367,9 +367,14 @@ namespace Calnoro.SkillArcade
 
                 public string ToJsonString()
                 {
-                    // Neither keys nor values are escaped. For example, key "score", value "7",
-                    // NonString gives "score":7.
-                    return "\"" + key + "\":" + (type == Type.String ? "\"" : string.Empty) + value + (type == Type.String ? "\"" : string.Empty);
+                    // Keys and String values are escaped; NonString values stay raw. For example,
+                    // key "score", value "7", NonString gives "score":7.
+                    return "\"" + Escape(key) + "\":" + (type == Type.String ? "\"" : string.Empty) + (type == Type.String ? Escape(value) : value) + (type == Type.String ? "\"" : string.Empty);
+                }
+
+                static string Escape(string text)
+                {
+                    return text.Replace("\\", "\\\\").Replace("\"", "\\\"");
                 }
             }
 
