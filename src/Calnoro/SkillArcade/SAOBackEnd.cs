@@ -369,7 +369,7 @@ namespace Calnoro.SkillArcade
                 {
                     // Keys and String values are escaped; NonString values stay raw. For example,
                     // key "score", value "7", NonString gives "score":7.
-                    return "\"" + Escape(key) + "\":" + (type == Type.String ? "\"" : string.Empty) + (type == Type.String ? Escape(value) : value) + (type == Type.String ? "\"" : string.Empty);
+                    return "\"" + Escape(key) + "\":" + (type == Type.String ? "\"" + Escape(value) + "\"" : value);
                 }
 
                 static string Escape(string text)
