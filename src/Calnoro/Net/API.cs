@@ -152,8 +152,8 @@ namespace Calnoro.Net
                         www.Dispose();
                     }
 
-                    // Save Callback
-                    SaveCallback(onFinish, new ResponseModel(new ResponseModel.Status(408)));
+                    // Invoke Callback
+                    InvokeCallback(onFinish, new ResponseModel(new ResponseModel.Status(408)));
                 }
                 // Is done without timeout check
                 else
@@ -166,18 +166,18 @@ namespace Calnoro.Net
                     {
                         // For non-200 statuses the body is dropped and the callback gets an empty
                         // string.
-                        SaveCallback(onFinish, new ResponseModel(status, www.responseHeaders, string.Empty));
+                        InvokeCallback(onFinish, new ResponseModel(status, www.responseHeaders, string.Empty));
                     } else
                     {
                         // Text Content Type
                         if (request.contentType == RequestModel.ContentType.TEXT)
                         {
-                            SaveCallback(onFinish, new ResponseModel(status, www.responseHeaders, www.text));
+                            InvokeCallback(onFinish, new ResponseModel(status, www.responseHeaders, www.text));
                         }
                         // Image Content Type
                         else if (request.contentType == RequestModel.ContentType.IMAGE)
                         {
-                            SaveCallback(onFinish, new ResponseModel(status, www.responseHeaders, www.text, www.texture));
+                            InvokeCallback(onFinish, new ResponseModel(status, www.responseHeaders, www.text, www.texture));
                         }
                     }
 
@@ -189,7 +189,7 @@ namespace Calnoro.Net
             callRoutine = null;
         }
 
-        private void SaveCallback(OnFinish onFinish, ResponseModel response)
+        private void InvokeCallback(OnFinish onFinish, ResponseModel response)
         {
             if (onFinish == null)
             {
