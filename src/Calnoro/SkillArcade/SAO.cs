@@ -97,9 +97,9 @@ namespace Calnoro.SkillArcade
 
         public static void PrintValues(Queue<SAOAsset.BadgeDataBody> myCollection)
         {
-            foreach (SAOAsset.BadgeDataBody i in myCollection)
+            foreach (SAOAsset.BadgeDataBody badge in myCollection)
             {
-                Debug.Log(i.title);
+                Debug.Log(badge.title);
             }
         }
 

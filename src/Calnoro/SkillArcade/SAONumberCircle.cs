@@ -9,9 +9,9 @@ namespace Calnoro.SkillArcade {
     /// <summary>
     /// Zero or negative counts fade the circle out; the last label text stays but is invisible.
     /// </summary>
-    public void SetNumber(int num) {
-      if (num > 0) {
-        numberLabel.text = num.ToString();    
+    public void SetNumber(int number) {
+      if (number > 0) {
+        numberLabel.text = number.ToString();    
         GetComponent<CanvasGroup>().alpha = 1.0f;
       }
       else {
