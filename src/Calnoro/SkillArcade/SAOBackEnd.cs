@@ -472,8 +472,7 @@ namespace Calnoro.SkillArcade
         /// </summary>
         public static T FromJsonString<T>(string body)
         {
-            var data = JsonUtility.FromJson<T>(body);
-            return data;
+            return JsonUtility.FromJson<T>(body);
         }
     }
 
