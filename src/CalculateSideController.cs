@@ -14,7 +14,6 @@ public class CalculateSideController : BaseSceneController
 
     public void ButtonClick(string type)
     {
-        Yarn.Value value = new Yarn.Value();
         // Only conversation numbers 1 and 2 and types "A" to "C" set a node. Any other value
         // leaves $StartNode unchanged, but GoBack still runs.
         int convoNum = (int)profile.GetValue("$ConstructionManuelConversation").num;

@@ -14,7 +14,6 @@ public class CorrectOrderController : BaseSceneController
 
     public void ButtonClick(string type)
     {
-        Yarn.Value value = new Yarn.Value();
         // Only conversation numbers 1 and 2 and types "A" to "C" set a node. Otherwise $StartNode
         // is unchanged, but GoBack still runs.
         int convoNum = (int)profile.GetValue("$OfficeMariaConversation").num;
