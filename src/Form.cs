@@ -70,12 +70,12 @@ public class Form : MonoBehaviour
 
     public void OnDragBegin()
     {
-        startPos = (Vector3)Input.GetTouch(0).position;
+        startPos = Input.GetTouch(0).position;
     }
 
     public void OnDragEnd()
     {
-        endPos = (Vector3)Input.GetTouch(0).position;
+        endPos = Input.GetTouch(0).position;
 
         // A swipe to the left (start x greater than end x) turns by +90. Any other swipe,
         // including one with no movement, turns by -90.
