@@ -14,8 +14,6 @@ public class OilTypeManualController : BaseSceneController
     /// </summary>
     public void ButtonClick(string type)
     {
-        Yarn.Value foo = new Yarn.Value();
-
         int convo = ((int) this.profile.GetValue("$OfficeFredConversation").num);
 
         if ( convo == 1 )
