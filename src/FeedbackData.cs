@@ -46,11 +46,11 @@ public class FeedbackData : MonoBehaviour
         }
         else
         {
-            foreach (FeedbackData.Feedback feedback1 in data)
+            foreach (FeedbackData.Feedback entry in data)
             {
-                if (feedback1.puzzleName == puzzleName)
+                if (entry.puzzleName == puzzleName)
                 {
-                    feedback.text = this.GetStringFromStars(feedback1, stars);
+                    feedback.text = this.GetStringFromStars(entry, stars);
                 }
             }
         }
@@ -65,18 +65,18 @@ public class FeedbackData : MonoBehaviour
     /// </summary>
     public void InitializeStarsForBadge(string puzzleName, int stars)
     {
-        foreach (FeedbackData.Feedback feedback1 in data)
+        foreach (FeedbackData.Feedback entry in data)
         {
-            if (feedback1.puzzleName == puzzleName)
+            if (entry.puzzleName == puzzleName)
             {
                 if (stars == 3)
                 {
-                    feedback1.threeStar = true;
-                    feedback1.twoStar = true;
+                    entry.threeStar = true;
+                    entry.twoStar = true;
                 }
                 else if (stars == 2)
                 {
-                    feedback1.twoStar = true;
+                    entry.twoStar = true;
                 }
             }
         }
