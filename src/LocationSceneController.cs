@@ -105,8 +105,8 @@ public class LocationSceneController : BaseSceneController
             }
 
             if (this.profile.HasValue("$TrailerJanConversation")) {
-                int jancConversationNumber = (int) this.profile.GetValue("$TrailerJanConversation").num;
-                if (jancConversationNumber == 2) {
+                int janConversationNumber = (int) this.profile.GetValue("$TrailerJanConversation").num;
+                if (janConversationNumber == 2) {
                     this.profile.SetValue("$IsJanComplete", new Yarn.Value(true));
                 }
             }

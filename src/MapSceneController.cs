@@ -280,7 +280,7 @@ public class MapSceneController : BaseSceneController
     /// </summary>
     public void CheckForBadges()
     {
-        bool allCompleted1 = false;
+        bool allCompleted = false;
         bool johnComplete = profile.HasValue("$IsJohnComplete") ? profile.GetValue("$IsJohnComplete").b : false;
         bool manuelComplete = profile.HasValue("$IsManuelComplete") ? profile.GetValue("$IsManuelComplete").b : false;
         bool fredComplete = profile.HasValue("$IsFredComplete") ? profile.GetValue("$IsFredComplete").b : false;
@@ -290,17 +290,17 @@ public class MapSceneController : BaseSceneController
 
         if (manuelComplete && fredComplete && mariaComplete && lisaComplete)
         {
-            allCompleted1 = true;
+            allCompleted = true;
         }
 
-        if(allCompleted1 && johnComplete)
+        if(allCompleted && johnComplete)
         {
             profile.SetValue("$OnlyJanLeft", new Yarn.Value(true));
         }
 
         //3 - ALL CONVERSATIONS COMPLETE
     
-        if (allCompleted1 && johnComplete)
+        if (allCompleted && johnComplete)
         {
             // Sent again on every call once the condition holds, not only the first time.
             SAO.Get().SendEvent("futureConstructionManagerCompletedChange", "true");
