@@ -133,8 +133,7 @@ public class MapSceneController : BaseSceneController
             HideButtons();
             StartCoroutine(MoveCamera("Trailer"));
             profile.SetValue("$Character", new Yarn.Value("Jan"));
-            string startString = "TrailerJan" + profile.GetValue("$TrailerJanConversation").num;
-            profile.SetValue("$StartNode", new Yarn.Value(startString));
+            profile.SetValue("$StartNode", new Yarn.Value("TrailerJan" + profile.GetValue("$TrailerJanConversation").num));
             GoToScene("TrailerDialogue", 1f);
         }
     }
