@@ -22,9 +22,9 @@ public class ToolSelectionContoller : BaseSceneController
     {
         // All colliders and buttons are switched off first so a second tap cannot pick another
         // tool before the scene leaves.
-        foreach (BoxCollider tool2 in tools)
+        foreach (BoxCollider toolCollider in tools)
         {
-            tool2.enabled = false;
+            toolCollider.enabled = false;
         }
         foreach (Button button in buttons)
         {

@@ -21,9 +21,9 @@ public class TrowelToolSelectionController : BaseSceneController
     public void ToolClick(string tool)
     {
         // Input is disabled before the node is chosen so only the first tap is handled.
-        foreach (BoxCollider tool2 in tools)
+        foreach (BoxCollider toolCollider in tools)
         {
-            tool2.enabled = false;
+            toolCollider.enabled = false;
         }
         foreach(Button button in buttons)
         {
@@ -32,8 +32,8 @@ public class TrowelToolSelectionController : BaseSceneController
         Value val = new Value();
         // The conversation counter picks the branch: 2 leads to the first-time nodes, 4 to the
         // repeat nodes, and any other value leaves the default Value.
-        int item = (int)profile.GetValue("$MasonQuinnConversation").num;
-        if (item == 2)
+        int lastConv = (int)profile.GetValue("$MasonQuinnConversation").num;
+        if (lastConv == 2)
         {
             if (tool == "AngledTrowel")
             {
@@ -48,7 +48,7 @@ public class TrowelToolSelectionController : BaseSceneController
                 val = new Value("MasonQuinn2A1");
             }
         }
-        else if (item == 4)
+        else if (lastConv == 4)
         {
             if (tool == "AngledTrowel")
             {
