@@ -12,10 +12,10 @@ public class RALTATIAContentApplicationsPanel : RALTATIAContentPanel
     {
         base.Initialzie(items);
 
-        foreach(Data.Item i in items)
+        foreach(Data.Item item in items)
         {
-            GameObject g = Instantiate(prefab.gameObject, transform);
-            g.GetComponent<RALTATIAContentApplicationItem>().Initialize(i);
+            GameObject itemObject = Instantiate(prefab.gameObject, transform);
+            itemObject.GetComponent<RALTATIAContentApplicationItem>().Initialize(item);
         }
     }
 }

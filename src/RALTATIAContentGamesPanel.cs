@@ -12,10 +12,10 @@ public class RALTATIAContentGamesPanel : RALTATIAContentPanel
     {
         base.Initialzie(items);
 
-        foreach (Data.Item i in items)
+        foreach (Data.Item item in items)
         {
-            GameObject g = Instantiate(prefab.gameObject, transform);
-            g.GetComponent<RALTATIAContentGameItem>().Initialize(i);
+            GameObject itemObject = Instantiate(prefab.gameObject, transform);
+            itemObject.GetComponent<RALTATIAContentGameItem>().Initialize(item);
         }
     }
 }

@@ -19,19 +19,19 @@ public class RALTATIAContentLinkItem : MonoBehaviour
 
     public Data.Item mItem;
 
-    public void Initialize(Data.Item i)
+    public void Initialize(Data.Item item)
     {
-        mItem = i;
+        mItem = item;
 
         // Locked links cannot be clicked and show a prompt instead of the URL.
-        if(i.isLocked)
+        if(item.isLocked)
         {
             GetComponent<Button>().interactable = false;
 
             // Icon visible but not highlighted marks the locked state.
             icon.SetHighlight(false, true);
             title.color = titleLock;
-            title.text = i.name;
+            title.text = item.name;
 
             link.color = linkLock;
             link.text = "Keep exploring to unlock";
@@ -39,7 +39,7 @@ public class RALTATIAContentLinkItem : MonoBehaviour
         else
         {
             // Unlocked items show the icon only while new; an old item hides it entirely.
-            if(i.isNew)
+            if(item.isNew)
             {
                 icon.SetHighlight(true, true);
             }
@@ -49,7 +49,7 @@ public class RALTATIAContentLinkItem : MonoBehaviour
             }
 
             title.color = titleNormal;
-            title.text = i.name;
+            title.text = item.name;
 
             link.color = linkNormal;
             link.text = "Tap here to view";
