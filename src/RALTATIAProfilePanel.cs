@@ -26,32 +26,32 @@ public class RALTATIAProfilePanel : SAOProfilePanel
             // "Games" or "Informations".
             if(c.name == "Applications")
             {
-                int num = Profile.Get().GetCount(Profile.Get().applications);
+                int count = Profile.Get().GetCount(Profile.Get().applications);
                 // A count of zero hides the circle and leaves the old number text untouched.
-                c.circle.SetActive(num > 0);
-                if(num > 0)
+                c.circle.SetActive(count > 0);
+                if(count > 0)
                 {
-                    c.number.text = num.ToString();
+                    c.number.text = count.ToString();
                 }
             }
 
             if(c.name == "Games")
             {
-                int num = Profile.Get().GetCount(Profile.Get().games);
-                c.circle.SetActive(num > 0);
-                if (num > 0)
+                int count = Profile.Get().GetCount(Profile.Get().games);
+                c.circle.SetActive(count > 0);
+                if (count > 0)
                 {
-                    c.number.text = num.ToString();
+                    c.number.text = count.ToString();
                 }
             }
 
             if (c.name == "Informations")
             {
-                int num = Profile.Get().GetCount(Profile.Get().informations);
-                c.circle.SetActive(num > 0);
-                if (num > 0)
+                int count = Profile.Get().GetCount(Profile.Get().informations);
+                c.circle.SetActive(count > 0);
+                if (count > 0)
                 {
-                    c.number.text = num.ToString();
+                    c.number.text = count.ToString();
                 }
             }
         }
