@@ -37,12 +37,12 @@ public class SelectableObject : MonoBehaviour
 
     public void OnDrag()
     {
-        Vector2 pos = Input.GetTouch(0).position;
+        Vector2 touchPos = Input.GetTouch(0).position;
         // The depth is the distance from the camera, so the touch maps onto the piece's own Z
         // plane.
-        Vector3 pos1 = Camera.main.ScreenToWorldPoint(new Vector3(pos.x, pos.y, transform.position.z - Camera.main.transform.position.z));
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(touchPos.x, touchPos.y, transform.position.z - Camera.main.transform.position.z));
 
-        transform.position = new Vector3(pos1.x, pos1.y, transform.position.z);
+        transform.position = new Vector3(worldPos.x, worldPos.y, transform.position.z);
     }
 
     public void OnRelease()
