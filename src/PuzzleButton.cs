@@ -8,13 +8,13 @@ public class PuzzleButton : MonoBehaviour
     public Image[] stars;
 
     /// <summary>
-    /// Shows s filled stars from the left. A value above the array length fills all of them.
+    /// Shows count filled stars from the left. A value above the array length fills all of them.
     /// </summary>
-    public void SetStar(int s)
+    public void SetStar(int count)
     {
         for (int i=0; i<stars.Length; ++i)
         {
-            stars[i].sprite = (i < s) ? starOnSprite : starOffSprite;
+            stars[i].sprite = (i < count) ? starOnSprite : starOffSprite;
         }
     }
 }

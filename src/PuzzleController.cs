@@ -167,17 +167,17 @@ public class PuzzleController : BaseSceneController
         {
             // Tries up to 100 times to avoid a repeat. With fewer distinct questions than
             // questionCount, repeats are allowed instead of looping forever. An empty list makes
-            // the questions[q] lookup fail.
-            int q = Random.Range(0, questions.Count);
-            for( int i=0; i<100 && previousQuestions.Contains(q); ++i )
+            // the questions[nextQuestion] lookup fail.
+            int nextQuestion = Random.Range(0, questions.Count);
+            for( int i=0; i<100 && previousQuestions.Contains(nextQuestion); ++i )
             {
-                q = Random.Range(0, questions.Count);
+                nextQuestion = Random.Range(0, questions.Count);
             }
 
-            previousQuestions.Add(q);
+            previousQuestions.Add(nextQuestion);
 
             questionIndex += 1;
-            StartCoroutine(ShowQuestion(questions[q]));
+            StartCoroutine(ShowQuestion(questions[nextQuestion]));
             questionString = "Question " + this.questionIndex.ToString() + " of " + this.questionCount;
             this.title.text = titleString + questionString;
         }
