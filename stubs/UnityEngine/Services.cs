@@ -74,15 +74,15 @@ namespace UnityEngine
     {
         static Dictionary<string, string> values;
         static string loadedFrom;
-        static string File => Path.Combine(Application.persistentDataPath, "playerprefs.json");
+        static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
         static Dictionary<string, string> Values
         {
             get
             {
-                if (values == null || loadedFrom != File)
+                if (values == null || loadedFrom != FilePath)
                 {
-                    loadedFrom = File;
-                    values = System.IO.File.Exists(File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(File)) : new Dictionary<string, string>();
+                    loadedFrom = FilePath;
+                    values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
                 }
                 return values;
             }
@@ -91,7 +91,7 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Values));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
         public static void SetString(string k, string v) { Values[k] = v; Save(); }
         public static string GetString(string k, string d = "") => Values.TryGetValue(k, out string v) ? v : d;
