@@ -83,8 +83,8 @@ namespace UnityEngine
                 float ey, ez;
                 if (Math.Abs(f.y) < 0.9999f) { ey = (float)Math.Atan2(f.x, f.z); ez = (float)Math.Atan2(r.y, u.y); }
                 else { ey = (float)Math.Atan2(-r.z, r.x); ez = 0; }
-                float D(float rad) { float d = rad * Mathf.Rad2Deg % 360f; return d < 0 ? d + 360f : d; }
-                return new Vector3(D(ex), D(ey), D(ez));
+                float Degrees(float rad) { float d = rad * Mathf.Rad2Deg % 360f; return d < 0 ? d + 360f : d; }
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
             set { this = Euler(value); }
         }
@@ -144,12 +144,12 @@ namespace UnityEngine
         /// <summary>Smooth value noise in 0..1, the same for the same point.</summary>
         public static float PerlinNoise(float x, float y)
         {
-            float H(int i, int j) { uint h = (uint)(i * 374761393 + j * 668265263); h = (h ^ (h >> 13)) * 1274126177; return (h & 0xffff) / 65535f; }
+            float Hash(int i, int j) { uint h = (uint)(i * 374761393 + j * 668265263); h = (h ^ (h >> 13)) * 1274126177; return (h & 0xffff) / 65535f; }
             int xi = (int)Math.Floor(x), yi = (int)Math.Floor(y);
             float fx = x - xi, fy = y - yi;
             fx = fx * fx * (3 - 2 * fx); fy = fy * fy * (3 - 2 * fy);
-            float a = H(xi, yi) + (H(xi + 1, yi) - H(xi, yi)) * fx;
-            float b = H(xi, yi + 1) + (H(xi + 1, yi + 1) - H(xi, yi + 1)) * fx;
+            float a = Hash(xi, yi) + (Hash(xi + 1, yi) - Hash(xi, yi)) * fx;
+            float b = Hash(xi, yi + 1) + (Hash(xi + 1, yi + 1) - Hash(xi, yi + 1)) * fx;
             return a + (b - a) * fy;
         }
     }
