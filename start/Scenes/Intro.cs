@@ -1,7 +1,6 @@
 // Scene builders: NonInteractiveIntroduction, the car ride (IntroTransition_01), the drone flight
 // (IntroTransition_02, where the introduction dialogue's $NextScene leads) and OfficeTransition.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {

@@ -2,7 +2,6 @@
 // the conversation tracker. The controller sits on "MapController": its buttons' clicks are
 // `click MapController.LocationClick Construction` and the like.
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
